@@ -10,7 +10,6 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -167,7 +166,7 @@ namespace DALRITIX
                     {
                         // The upload path is prefixed onto PCTFILE in place. App.CATEGORIES is
                         // replaced on every successful fetch, so each item gets the prefix once.
-                        pictures.PCTFILE = "http://203.0.113.10:4081/catalog/uploads/" + pictures.PCTFILE;
+                        pictures.PCTFILE = Methods.Server + "/catalog/uploads/" + pictures.PCTFILE;
                         var uriToCheck = pictures.PCTFILE;  // Check its availability
 
                         HttpWebResponse response = null;

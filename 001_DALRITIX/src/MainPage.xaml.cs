@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Rg.Plugins.Popup.Extensions;
 using DALRITIX.Components;
 using DALRITIX.Model;
 using Newtonsoft.Json;
@@ -12,7 +11,6 @@ using System.Net;
 using System.Collections.ObjectModel;
 using Plugin.Connectivity;
 using Android.App;
-using Xamarin.CommunityToolkit.Extensions;
 using Android.Content;
 
 namespace DALRITIX

@@ -1,6 +1,4 @@
 using DALRITIX.Model;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using Xamarin.Essentials;
 using System;
 using System.IO;

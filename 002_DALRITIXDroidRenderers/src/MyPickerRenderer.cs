@@ -7,6 +7,8 @@ using DALRITIX.Components;
 using Xamarin.Forms.Platform.Android;
 using Picker = Xamarin.Forms.Picker;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(MyPicker), typeof(DALRITIX.Droid.Renderers.MyPickerRenderer))]
+
 namespace DALRITIX.Droid.Renderers
 {
     internal class MyPickerRenderer : PickerRenderer

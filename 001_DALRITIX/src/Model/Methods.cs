@@ -8,11 +8,13 @@ using System.IO;
 namespace DALRITIX.Model
 {
     /// <summary>
-    /// Fetches text from the web service at the fixed base URL below.
+    /// Fetches text from the web service at the base URL below: DALRITIX_SERVER when set, else the
+    /// address written here.
     /// </summary>
     class Methods
     {
-        public string URL = "http://203.0.113.10:4081/cattest/";
+        public static string Server = Environment.GetEnvironmentVariable("DALRITIX_SERVER") ?? "http://203.0.113.10:4081";
+        public string URL = Server + "/cattest/";
         public HttpClient client = new HttpClient();
 
         public HttpResponseMessage response;

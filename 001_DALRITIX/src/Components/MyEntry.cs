@@ -6,9 +6,9 @@ namespace DALRITIX.Components
     /// Entry subclass with no behaviour of its own; its distinct type is what lets other code
     /// target it.
     /// </summary>
-    public class BorderlessEntry : Entry
+    public class MyEntry : Entry
     {
-        public BorderlessEntry()
+        public MyEntry()
         {
 
         }
