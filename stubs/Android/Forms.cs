@@ -58,6 +58,18 @@ namespace Xamarin.Forms
         protected override void DisableTimer() { _timer?.Dispose(); _timer = null; }
     }
 
+    /// <summary>The app's own storage: a folder in its data folder.</summary>
+    class PhoneStorage : IIsolatedStorageFile
+    {
+        static string Full(string path) => Path.Combine(Phone.DataDir, "store", path);
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+    }
+
     class PhonePlatformServices : IPlatformServices
     {
         public bool IsInvokeRequired => !Phone.OnMainThread;
@@ -72,7 +84,7 @@ namespace Xamarin.Forms
         public Color GetNamedColor(string name) => Color.Default;
         public void OpenUriAction(Uri uri) => Phone.Print("open: " + uri);
         public void QuitApplication() { }
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new PhoneStorage();
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
 
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)

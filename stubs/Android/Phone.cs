@@ -191,7 +191,8 @@ namespace StandIn
         static string Settle(int mark)
         {
             WaitIdle();
-            Print(RunOnMain(Render));
+            try { Print(RunOnMain(Render)); }
+            catch (Exception e) { Print($"! {e.GetType().Name}: {e.Message}"); }
             lock (_out) return _out.ToString(mark, _out.Length - mark);
         }
 
