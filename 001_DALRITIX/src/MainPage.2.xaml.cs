@@ -215,11 +215,12 @@ namespace DALRITIX
         private void filter_Clicked(object sender, EventArgs e)
         {
             var displayInfo = DeviceDisplay.MainDisplayInfo;
-            // A height of 0 means the panel is collapsed, so this toggles between open and closed.
+            // A height request of 0 means the panel is collapsed (its padding keeps its height above
+            // 0), so this toggles between open and closed.
             // The target is the display height divided by 0.001, which is the same as multiplying
             // it by 1000. For example, 1920 becomes 1,920,000. The panel keeps growing until
             // layout limits it. The animation steps every 32 ms over 500 ms.
-            if (MyDraggableView.Height == 0)
+            if (MyDraggableView.HeightRequest == 0)
             {
                 MyDraggableView.Animate("anim", (input) =>
                 {

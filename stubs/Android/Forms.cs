@@ -51,11 +51,13 @@ namespace Xamarin.Forms
     }
 
     /// <summary>Animations tick on the phone's main thread.</summary>
-    class PhoneTicker : Ticker
+    public class PhoneTicker : Ticker
     {
         Timer _timer;
-        protected override void EnableTimer() => _timer = new Timer(_ => Phone.Post(() => SendSignals()), null, 0, 16);
-        protected override void DisableTimer() { _timer?.Dispose(); _timer = null; }
+        /// <summary>While an animation runs the phone is not idle.</summary>
+        public static bool Running { get; private set; }
+        protected override void EnableTimer() { Running = true; _timer = new Timer(_ => Phone.Post(() => SendSignals()), null, 0, 16); }
+        protected override void DisableTimer() { Running = false; _timer?.Dispose(); _timer = null; }
     }
 
     /// <summary>The app's own storage: a folder in its data folder.</summary>

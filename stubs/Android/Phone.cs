@@ -124,7 +124,7 @@ namespace StandIn
             {
                 Thread.Sleep(20);
                 var quiet = _sinceLastAction.Elapsed;
-                if (Volatile.Read(ref _queued) > 0 || quiet < TimeSpan.FromMilliseconds(300)) continue;
+                if (Volatile.Read(ref _queued) > 0 || PhoneTicker.Running || quiet < TimeSpan.FromMilliseconds(300)) continue;
                 if (Volatile.Read(ref _operations) <= 0 || _dialogs.Count > 0 || quiet > TimeSpan.FromSeconds(5)) return;
             }
         }
@@ -361,10 +361,14 @@ namespace StandIn
 
         static IEnumerable<Element> All(Element e) => new[] { e }.Concat(Children(e).SelectMany(All));
 
-        /// <summary>It and its parents visible, height not 0; radio buttons and lists are not opened up.</summary>
+        /// <summary>
+        /// It and its parents visible, height not 0 (brought to 0 by its height request: the rough
+        /// native sizes here may squeeze a view that a phone would show, and a collapsed view keeps
+        /// its padding); radio buttons and lists are not opened up.
+        /// </summary>
         static IEnumerable<Element> Shown(Element e)
         {
-            if (e is VisualElement v && (!v.IsVisible || v.Height == 0)) return Enumerable.Empty<Element>();
+            if (e is VisualElement v && (!v.IsVisible || v.HeightRequest == 0)) return Enumerable.Empty<Element>();
             if (e is RadioButton || e is ItemsView || e is ListView) return new[] { e };
             return new[] { e }.Concat(Children(e).SelectMany(Shown));
         }
@@ -507,6 +511,7 @@ namespace StandIn
             foreach (var e in All(page)) if (e is VisualElement v) v.IsPlatformEnabled = true;
             page.Layout(new Rectangle(0, 0, Width, Height));
             page.ForceLayout();
+            foreach (var e in All(page)) if (e is Layout layout) layout.ForceLayout();
         }
 
         static string Render()
