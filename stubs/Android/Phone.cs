@@ -65,7 +65,8 @@ namespace StandIn
         #region main thread
         static readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         static Thread _main;
-        static int _queued, _operations;
+        static int _queued;
+        static MainThreadContext _context;
         static readonly Stopwatch _sinceLastAction = Stopwatch.StartNew();
 
         public static bool OnMainThread => Thread.CurrentThread == _main;
@@ -76,7 +77,8 @@ namespace StandIn
             _queue.Add(action);
         }
 
-        static T RunOnMain<T>(Func<T> func)
+        /// <summary>Runs func on the main thread and waits for it.</summary>
+        public static T RunOnMain<T>(Func<T> func)
         {
             if (OnMainThread) return func();
             T result = default;
@@ -90,12 +92,14 @@ namespace StandIn
             return result;
         }
 
+        /// <summary>The main thread's context; a new one each start, counting the handlers still running.</summary>
         class MainThreadContext : SynchronizationContext
         {
+            public int Operations;
             public override void Post(SendOrPostCallback d, object state) => Phone.Post(() => d(state));
             public override void Send(SendOrPostCallback d, object state) => RunOnMain(() => { d(state); return 0; });
-            public override void OperationStarted() => Interlocked.Increment(ref _operations);
-            public override void OperationCompleted() => Interlocked.Decrement(ref _operations);
+            public override void OperationStarted() => Interlocked.Increment(ref Operations);
+            public override void OperationCompleted() => Interlocked.Decrement(ref Operations);
             public override SynchronizationContext CreateCopy() => this;
         }
 
@@ -104,7 +108,6 @@ namespace StandIn
             if (_main != null) return;
             _main = new Thread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
                 foreach (var action in _queue.GetConsumingEnumerable())
                 {
                     try { action(); AfterAction(); }
@@ -125,7 +128,7 @@ namespace StandIn
                 Thread.Sleep(20);
                 var quiet = _sinceLastAction.Elapsed;
                 if (Volatile.Read(ref _queued) > 0 || PhoneTicker.Running || quiet < TimeSpan.FromMilliseconds(300)) continue;
-                if (Volatile.Read(ref _operations) <= 0 || _dialogs.Count > 0 || quiet > TimeSpan.FromSeconds(5)) return;
+                if (Volatile.Read(ref _context.Operations) <= 0 || _dialogs.Count > 0 || quiet > TimeSpan.FromSeconds(5)) return;
             }
         }
         #endregion
@@ -152,6 +155,7 @@ namespace StandIn
             int mark = Mark();
             RunOnMain(() =>
             {
+                SynchronizationContext.SetSynchronizationContext(_context = new MainThreadContext());
                 MessagingCenter.Unsubscribe<Page, AlertArguments>(_subscriber, Page.AlertSignalName);
                 MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(_subscriber, Page.ActionSheetSignalName);
                 MessagingCenter.Subscribe<Page, AlertArguments>(_subscriber, Page.AlertSignalName, (page, args) => _dialogs.Add(args));

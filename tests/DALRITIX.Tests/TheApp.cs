@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using DALRITIX.Droid;
+using DALRITIX.Model;
 using StandIn;
 using Xunit;
 
@@ -17,24 +18,33 @@ namespace DALRITIX.Tests
     /// </summary>
     public static class TheApp
     {
+        public static readonly string Uploads = Directory.CreateTempSubdirectory("dalritix-uploads").FullName;
+
         static readonly Lazy<string> _server = new Lazy<string>(() =>
         {
-            var server = CatalogServer.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            var server = CatalogServer.Build(new[] { "--urls", "http://127.0.0.1:0", "--uploads", Uploads });
             server.StartAsync().GetAwaiter().GetResult();
             return server.Urls.First();
         });
 
-        public static string Server => _server.Value;
-
         public static readonly HttpClient Http = new HttpClient();
 
-        public static string Start()
+        /// <summary>Starts the activity; the app's statics start as in a new process.</summary>
+        public static string Start(bool freshData = true)
         {
             var root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "photos"))) root = Path.GetDirectoryName(root);
-            Environment.SetEnvironmentVariable("DALRITIX_SERVER", Server);
+            Environment.SetEnvironmentVariable("DALRITIX_SERVER", _server.Value);
             Environment.SetEnvironmentVariable("DALRITIX_PHOTOS", Path.Combine(root, "stubs", "photos"));
-            Environment.SetEnvironmentVariable("DALRITIX_DATA", Directory.CreateTempSubdirectory("dalritix-test").FullName);
+            if (freshData || Environment.GetEnvironmentVariable("DALRITIX_DATA") == null)
+                Environment.SetEnvironmentVariable("DALRITIX_DATA", Directory.CreateTempSubdirectory("dalritix-test").FullName);
+            MainPage.COSTCENTREsel = new COSTCENTRE();
+            MainPage.METALMASTsel = new METALMAST();
+            MainPage.ITEMMASTsel = new ITEMMAST();
+            MainPage.SUBITEMMASTsel = new SUBITEMMAST();
+            MainPage.DESIGNERsel = new DESIGNER();
+            MainPage.NEWDESIGNERsel = new NEWSDESIGNER();
+            Class1.Test.Clear();
             return Phone.Start(typeof(MainActivity));
         }
 
@@ -50,7 +60,14 @@ namespace DALRITIX.Tests
             return Send("back");
         }
 
-        /// <summary>The server's answer to a GET on its API, as the app reads it.</summary>
-        public static string Api(string path) => Http.GetStringAsync(Server + "/cattest/" + path).Result;
+        /// <summary>Signs in and searches the live stock: 1001 (picture), 1002 (none), 3101 (picture).</summary>
+        public static string SearchLive()
+        {
+            SignIn();
+            return Send("tap SEARCH");
+        }
+
+        /// <summary>The server's answer to a GET on its API.</summary>
+        public static string Api(string path) => Http.GetStringAsync(_server.Value + "/cattest/" + path).Result;
     }
 }
