@@ -287,12 +287,15 @@ namespace StandIn
                 Focus(visual);
         }
 
+        /// <summary>IsFocused is read-only but to the platform, which sets it through its key.</summary>
+        static BindablePropertyKey IsFocusedKey => VisualElement.IsFocusedPropertyKey;
+
         static void Focus(VisualElement element)
         {
             if (_focused == element) return;
-            if (_focused != null) ((IElementController)_focused).SetValueFromRenderer(VisualElement.IsFocusedProperty, false);
+            if (_focused != null) ((IElementController)_focused).SetValueFromRenderer(IsFocusedKey, false);
             _focused = element;
-            ((IElementController)element).SetValueFromRenderer(VisualElement.IsFocusedProperty, true);
+            ((IElementController)element).SetValueFromRenderer(IsFocusedKey, true);
         }
 
         static void Item(string name, int number)

@@ -27,6 +27,8 @@ namespace DALRITIX.Tests
             return server.Urls.First();
         });
 
+        public static string Server => _server.Value;
+
         public static readonly HttpClient Http = new HttpClient();
 
         /// <summary>Starts the activity; the app's statics start as in a new process.</summary>
@@ -34,7 +36,7 @@ namespace DALRITIX.Tests
         {
             var root = AppContext.BaseDirectory;
             while (!Directory.Exists(Path.Combine(root, "stubs", "photos"))) root = Path.GetDirectoryName(root);
-            Environment.SetEnvironmentVariable("DALRITIX_SERVER", _server.Value);
+            Environment.SetEnvironmentVariable("DALRITIX_SERVER", Server);
             Environment.SetEnvironmentVariable("DALRITIX_PHOTOS", Path.Combine(root, "stubs", "photos"));
             if (freshData || Environment.GetEnvironmentVariable("DALRITIX_DATA") == null)
                 Environment.SetEnvironmentVariable("DALRITIX_DATA", Directory.CreateTempSubdirectory("dalritix-test").FullName);
@@ -68,6 +70,6 @@ namespace DALRITIX.Tests
         }
 
         /// <summary>The server's answer to a GET on its API.</summary>
-        public static string Api(string path) => Http.GetStringAsync(_server.Value + "/cattest/" + path).Result;
+        public static string Api(string path) => Http.GetStringAsync(Server + "/cattest/" + path).Result;
     }
 }
