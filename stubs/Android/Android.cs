@@ -24,7 +24,6 @@ namespace Android.Content.PM
     public class PackageInfo
     {
         public int VersionCode { get; set; }
-        public string VersionName { get; set; }
     }
 
     public class PackageManager
@@ -38,11 +37,7 @@ namespace Android.Content.PM
             var manifest = Manifest;
             if ((string)manifest.Attribute("package") != packageName)
                 throw new NameNotFoundException(packageName);
-            return new PackageInfo
-            {
-                VersionCode = (int)manifest.Attribute(AndroidNs + "versionCode"),
-                VersionName = (string)manifest.Attribute(AndroidNs + "versionName"),
-            };
+            return new PackageInfo { VersionCode = (int)manifest.Attribute(AndroidNs + "versionCode") };
         }
 
         public class NameNotFoundException : Exception
@@ -117,7 +112,6 @@ namespace Android.App
     public sealed class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
-        public string Theme { get; set; }
         public bool MainLauncher { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
     }

@@ -66,14 +66,12 @@ namespace Xamarin.Essentials
 
     public struct DisplayInfo
     {
-        public double Width { get; set; }
         public double Height { get; set; }
-        public double Density { get; set; }
     }
 
     public static class DeviceDisplay
     {
         /// <summary>The phone's screen in pixels.</summary>
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo { Width = Phone.Width * Phone.Density, Height = Phone.Height * Phone.Density, Density = Phone.Density };
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo { Height = Phone.Height * Phone.Density };
     }
 }

@@ -30,16 +30,12 @@ namespace DALRITIX.Tests
         public void Sign_in_opens_the_search_page_and_the_picture_only_the_first_time()
         {
             Start();
-            Send("pick txtUserName ADMIN");
-            Send("type txtPwd admin123");
-            var first = Send("tap Sign In");
+            var first = TapSignIn();
             Assert.Contains("== MainPage", first);
             Assert.Contains("-- popup ImageViewPage --", first);
 
             Start(freshData: false);
-            Send("pick txtUserName ADMIN");
-            Send("type txtPwd admin123");
-            var second = Send("tap Sign In");
+            var second = TapSignIn();
             Assert.Contains("== MainPage", second);
             Assert.DoesNotContain("ImageViewPage", second);
         }
@@ -48,9 +44,7 @@ namespace DALRITIX.Tests
         public void Sign_in_refuses_a_wrong_password_and_an_unknown_user()
         {
             Start();
-            Send("pick txtUserName STAFF");
-            Send("type txtPwd admin123");
-            Assert.Contains("UserId Or PassWord \nIncorrect", Send("tap Sign In"));
+            Assert.Contains("UserId Or PassWord \nIncorrect", TapSignIn("STAFF", "admin123"));
             Send("answer OK");
 
             Phone.RunOnMain(() => { Phone.Get<MyPicker>("txtUserName").Items.Add("GHOST"); return 0; });
@@ -65,9 +59,7 @@ namespace DALRITIX.Tests
             {
                 Api("Global/UpdateAppVersion?appversion=2&CTL=WEB_APPVERSION");
                 Start();
-                Send("pick txtUserName ADMIN");
-                Send("type txtPwd admin123");
-                var stopped = Send("tap Sign In");
+                var stopped = TapSignIn();
                 Assert.Contains("-- popup MsgPopup --\nDALRITIX\n<playstore.png>\nUpdate new version from Google Play store.", stopped);
                 Assert.Contains("== Login", stopped);
 
@@ -112,9 +104,7 @@ namespace DALRITIX.Tests
         {
             Start();
             Assert.Equal(4, App.dATA.ITEMMASTs.Count);
-            Send("pick txtUserName ADMIN");
-            Send("type txtPwd admin123");
-            Assert.Contains("ItemNamePicker: Item (A.S COLLECTION RT | ANKLET | CHAIN | RING)", Send("tap Sign In"));
+            Assert.Contains("ItemNamePicker: Item (A.S COLLECTION RT | ANKLET | CHAIN | RING)", TapSignIn());
         }
 
         [Fact]

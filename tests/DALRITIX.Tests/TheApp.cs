@@ -52,13 +52,19 @@ namespace DALRITIX.Tests
 
         public static string Send(string command) => Phone.Send(command);
 
+        /// <summary>Picks the user, types the password and taps Sign In.</summary>
+        public static string TapSignIn(string user = "ADMIN", string password = "admin123")
+        {
+            Send("pick txtUserName " + user);
+            Send("type txtPwd " + password);
+            return Send("tap Sign In");
+        }
+
         /// <summary>Signs in as ADMIN and closes the first sign-in's picture: the search page.</summary>
         public static string SignIn()
         {
             Start();
-            Send("pick txtUserName ADMIN");
-            Send("type txtPwd admin123");
-            Send("tap Sign In");
+            TapSignIn();
             return Send("back");
         }
 
