@@ -136,7 +136,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         protected override void OnCreate(Bundle savedInstanceState) => base.OnCreate(savedInstanceState);
 
-        public void LoadApplication(Xamarin.Forms.Application application) => Phone.Load(this, application);
+        public void LoadApplication(Xamarin.Forms.Application application) => Phone.Load(application);
     }
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element

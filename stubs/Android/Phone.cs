@@ -175,7 +175,7 @@ namespace StandIn
             return Settle(mark);
         }
 
-        internal static void Load(Activity activity, Application application)
+        internal static void Load(Application application)
         {
             _app = application;
             _app.MainPage.IsPlatformEnabled = true;
@@ -247,7 +247,7 @@ namespace StandIn
                     break;
                 case "check": ((RadioButton)Named(rest)).IsChecked = true; break;
                 case "item": Item(after == "" ? null : first, int.Parse(after == "" ? first : after)); break;
-                case "swipe": Swipe(Find(first) ?? Named(first), after == "up" ? SwipeDirection.Up : after == "down" ? SwipeDirection.Down : after == "left" ? SwipeDirection.Left : SwipeDirection.Right); break;
+                case "swipe": Swipe(Find(first) ?? Named(first), Enum.Parse<SwipeDirection>(after, true)); break;
                 case "pinch": Pinch(Find(first) ?? Named(first), double.Parse(after, CultureInfo.InvariantCulture)); break;
                 case "scan":
                     var camera = Screens().SelectMany(Shown).OfType<CameraView>().FirstOrDefault(c => c.IsEnabled);
@@ -528,14 +528,15 @@ namespace StandIn
             foreach (var page in Screens().Reverse())
             {
                 LayOut(page);
-                foreach (var e in Shown(page)) Attach(e);
+                var shown = Shown(page).ToList();
+                foreach (var e in shown) Attach(e);
                 if (page == _shown)
                 {
                     screen.AppendLine($"== {page.GetType().Name} ({_activity.RequestedOrientation}) ==");
                     foreach (var item in page.ToolbarItems) screen.AppendLine($"[{item.Text ?? ImageName(item.IconImageSource)}]");
                 }
                 else screen.AppendLine($"-- popup {page.GetType().Name} --");
-                foreach (var line in Shown(page).Select(Line).Where(l => !string.IsNullOrEmpty(l))) screen.AppendLine(line);
+                foreach (var line in shown.Select(Line).Where(l => !string.IsNullOrEmpty(l))) screen.AppendLine(line);
             }
             if (_dialogs.FirstOrDefault() is AlertArguments alert)
                 screen.AppendLine($"-- alert --{Environment.NewLine}{alert.Title}{Environment.NewLine}{alert.Message}{Environment.NewLine}" + (alert.Accept != null ? $"[{alert.Accept}] " : "") + $"[{alert.Cancel}]");
