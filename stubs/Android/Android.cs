@@ -52,7 +52,7 @@ namespace Android.Content.Res
     using Android.Graphics;
     using Android.Graphics.Drawables;
 
-    /// <summary>The app's drawables: the PNG files of Resources/drawable, each with an id.</summary>
+    /// <summary>The app's drawables: the files of Resources/drawable, each with an id.</summary>
     public class Resources
     {
         const int FirstDrawableId = 0x7f080000;
@@ -60,8 +60,12 @@ namespace Android.Content.Res
         static string[] Drawables()
         {
             var folder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "drawable");
-            return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.png").OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0];
+            return Directory.Exists(folder) ? Directory.GetFiles(folder).OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0];
         }
+
+        /// <summary>Whether the app has the drawable a file name names: by name without extension, case aside.</summary>
+        internal static bool Holds(string file) => Drawables().Any(f => string.Equals(
+            System.IO.Path.GetFileNameWithoutExtension(f), System.IO.Path.GetFileNameWithoutExtension(file), StringComparison.OrdinalIgnoreCase));
 
         /// <summary>0 when there is no such resource, as on Android.</summary>
         public int GetIdentifier(string name, string defType, string defPackage)

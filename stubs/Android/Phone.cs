@@ -1,6 +1,6 @@
 // Stand-in for the phone itself (no Android runs here): one main thread that runs the app, a screen
 // printed as text after each command once the app is idle, and a finger and camera driven by
-// commands (see shared/DESIGN.md, "The phone's screen and touch"). Launcher feeds it standard
+// commands (README.md, "Driving the phone", lists them and the screen). Launcher feeds it standard
 // input; tests call Start and Send in their own process.
 using System;
 using System.Collections;
@@ -181,7 +181,7 @@ namespace StandIn
             _app.MainPage.IsPlatformEnabled = true;
         }
 
-        /// <summary>Does what a person does (see DESIGN.md's table) and returns what the phone printed.</summary>
+        /// <summary>Does what a person does (README.md's table of commands) and returns what the phone printed.</summary>
         public static string Send(string command)
         {
             int mark = Mark();
@@ -416,7 +416,11 @@ namespace StandIn
         static string ImageName(ImageSource source)
         {
             string name = source is FileImageSource file ? file.File : source is UriImageSource uri ? uri.Uri?.AbsolutePath : null;
-            name = string.IsNullOrWhiteSpace(name) ? null : Path.GetFileName(name.Trim());
+            if (string.IsNullOrWhiteSpace(name)) return null;
+            name = name.Trim();
+            // A bare file name is one of the app's drawables: Android shows nothing when the app has none by that name.
+            if (source is FileImageSource && Path.GetFileName(name) == name && !Android.Content.Res.Resources.Holds(name)) return null;
+            name = Path.GetFileName(name);
             return string.IsNullOrEmpty(name) ? null : name;
         }
 

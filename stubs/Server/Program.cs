@@ -1,6 +1,6 @@
 // Stand-in for the shop's catalogue web service (it can't be had here): answers the requests the
-// app makes (shared/DESIGN.md's table) from the seed data in data.json, doing the real work on it.
-// Changes stay in memory; uploads go to a folder outside the checkout.
+// app makes (the routes mapped in CatalogServer.Build) from the seed data in data.json, doing the
+// real work on it. Changes stay in memory; uploads go to a folder outside the checkout.
 using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
