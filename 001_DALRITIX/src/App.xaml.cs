@@ -34,15 +34,22 @@ namespace DALRITIX
         }
 
         /// <summary>
-        /// Loads the master data from Global/GETDET into dATA.
+        /// Loads the master data from Global/GETDET into dATA; when the server can't be reached,
+        /// dATA stays as it was.
         /// </summary>
         public async Task GETDET()
         {
             Methods G_obj = new Methods();
-            G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Global/GETDET");
-            if (G_obj.response.IsSuccessStatusCode)
+            try
             {
-                dATA = JsonConvert.DeserializeObject<DATA>(await G_obj.response.Content.ReadAsStringAsync()) ?? new DATA();
+                G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Global/GETDET");
+                if (G_obj.response.IsSuccessStatusCode)
+                {
+                    dATA = JsonConvert.DeserializeObject<DATA>(await G_obj.response.Content.ReadAsStringAsync()) ?? new DATA();
+                }
+            }
+            catch (System.Exception)
+            {
             }
         }
     }

@@ -30,16 +30,22 @@ namespace DALRITIX
 
         async void GetData()
         {
-              G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Usermaster/getusername");
-            if (G_obj.response.IsSuccessStatusCode)
+            try
             {
-                var Result = Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result);
-                var USERNAMES = new List<string>();
-                USERNAMES = JsonConvert.DeserializeObject<List<string>>(Result);
-                foreach (var item in USERNAMES)
+                G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Usermaster/getusername");
+                if (G_obj.response.IsSuccessStatusCode)
                 {
-                    txtUserName.Items.Add(item);
+                    var Result = Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result);
+                    var USERNAMES = new List<string>();
+                    USERNAMES = JsonConvert.DeserializeObject<List<string>>(Result);
+                    foreach (var item in USERNAMES)
+                    {
+                        txtUserName.Items.Add(item);
+                    }
                 }
+            }
+            catch (Exception)
+            {
             }
         }
         async Task<bool> VersionCheckAsync()
@@ -119,16 +125,16 @@ namespace DALRITIX
             lblLoading.IsRunning = true;
             if (!await VersionCheckAsync())
             {
-                lblLoading.IsRunning = false;
+                lblLoading.IsVisible = false;
                 lblLoading.IsRunning = false; 
                 this.Content.IsEnabled = true;
                 return;
 
             }
-            if (G_obj.GetApi("UserMaster/CheckUname?Uname=" + txtUserName.SelectedItem) == "\"0\"")
+            if (await Task.Run(() => G_obj.GetApi("UserMaster/CheckUname?Uname=" + txtUserName.SelectedItem)) == "\"0\"")
             {
                 lblLoading.IsVisible = false;
-                lblLoading.IsRunning = true;
+                lblLoading.IsRunning = false;
                 await DisplayAlert(App.RootName, "UserId. Not Exist", "OK");
                
                 this.Content.IsEnabled = true;

@@ -4,6 +4,7 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -34,8 +35,8 @@ namespace DALRITIX
                     return;
                 }
              
-                // The loading popup is popped on the no-records paths. On success the result page
-                // is pushed above it.
+                // The loading popup is popped on the no-records and error paths. On success the
+                // result page is pushed above it.
                 await PopupNavigation.Instance.PushAsync(new LoadingPopupPage(),true);
 
                 SPREQUEST sprequest = new SPREQUEST();
@@ -115,9 +116,9 @@ namespace DALRITIX
                 if(Salesfromlbl.IsVisible == true && Salestolbl.IsVisible == true)
                 {
                     // The format is day first, then month, each as two digits, with a four-digit
-                    // year.
-                    sprequest.FROMDATE = Salesfromlbl.Date.ToString("dd/MM/yyyy");
-                    sprequest.TODATE = Salestolbl.Date.ToString("dd/MM/yyyy");
+                    // year, slash-separated whatever the phone's culture.
+                    sprequest.FROMDATE = Salesfromlbl.Date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                    sprequest.TODATE = Salestolbl.Date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 }
                 else
                 {
@@ -171,23 +172,24 @@ namespace DALRITIX
 
                         HttpWebResponse response = null;
                         // HEAD asks only for headers, so no image body is downloaded. The requests
-                        // run synchronously, one per item in list order, before the result page
+                        // run one at a time, one per item in list order, before the result page
                         // opens.
                         var request = (HttpWebRequest)WebRequest.Create(uriToCheck);
                         request.Method = "HEAD";
 
                         try
                         {
-                            response = (HttpWebResponse)request.GetResponse();
+                            response = (HttpWebResponse)await request.GetResponseAsync();
                             // VISIBLE is false when the HEAD request succeeds and true when it
                             // throws. A WebException covers both a non-success status and an
                             // unreachable host. ShowResult receives the items with this flag
                             // already set.
                             pictures.VISIBLE = false;
                         }
-                        catch (WebException)
+                        catch (WebException ex)
                         {
                             // A WebException is thrown if the response is not successful
+                            ex.Response?.Close();
                             pictures.VISIBLE = true;
                         }
                         finally
@@ -208,6 +210,8 @@ namespace DALRITIX
             }
             catch (Exception ex)
             {
+                await PopupNavigation.Instance.PopAsync(true);
+                await DisplayAlert(App.RootName, "Something Went Wrong" + System.Environment.NewLine + "Please Try Again Later", "OK");
 			}
         }
 		#endregion
@@ -281,8 +285,8 @@ namespace DALRITIX
 
                 return;
             }
-            // OnShare is not awaited. Its loop runs synchronously up to the Share call, so the
-            // files are built from getimg before the list is cleared below.
+            // OnShare is not awaited. Its loop works on a copy of getimg, so clearing the list
+            // below does not change the files being shared.
             OnShare();
             Class1.Test.Clear();
             // An empty i leaves selection mode. Select_Clicked sets it to "1".
@@ -350,10 +354,10 @@ namespace DALRITIX
                         {
                             File.Delete(localName);
                         }
-                        // The download is synchronous. If any item fails to download or its
-                        // PCTFILE is not a valid URI, the whole share is abandoned and one alert
-                        // is shown.
-                        File.WriteAllBytes(localName, GetBytes(ss.PCTFILE));
+                        // The download runs off the UI thread. If any item fails to download or
+                        // its PCTFILE is not a valid URI, the whole share is abandoned and one
+                        // alert is shown.
+                        File.WriteAllBytes(localName, await Task.Run(() => GetBytes(ss.PCTFILE)));
                         files.Add(new ShareFile(localName));
                     }
                 }

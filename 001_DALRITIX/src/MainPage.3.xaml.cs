@@ -21,7 +21,7 @@ namespace DALRITIX
                     // The selection is cast to NEWSDESIGNER here and to DESIGNER in the other
                     // branch, so the list's items must match the mode SUBITEMText shows.
                     NEWDESIGNERsel = DESIGNERListViews.SelectedItem as Model.NEWSDESIGNER;
-                    DESIGNERText.Text = NEWDESIGNERsel.DESIGNERNAME;
+                    DESIGNERText.Text = NEWDESIGNERsel?.DESIGNERNAME;
 
                     NEWDESIGNERsel = App.dATA.NEWSDESIGNERs.FirstOrDefault();
                     if (DESIGNERListViews.SelectedItem == null)
@@ -45,7 +45,7 @@ namespace DALRITIX
                     {
                         DESIGNERsearch.Text = "";
                         DESIGNERsel = DESIGNERListViews.SelectedItem as Model.DESIGNER;
-                        DESIGNERText.Text = DESIGNERsel.DESIGNERNAME;
+                        DESIGNERText.Text = DESIGNERsel?.DESIGNERNAME;
 
                         DESIGNERsel = App.dATA.DESIGNERs.Where(s => s.ITEMID == SUBITEMMASTsel.ITEMID).FirstOrDefault();
                         if (DESIGNERListViews.SelectedItem == null)

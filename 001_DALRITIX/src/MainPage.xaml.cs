@@ -119,7 +119,7 @@ namespace DALRITIX
                     // Only the part after the first lowercase 's' in the picture path is kept;
                     // with no 's' the name stays empty and the link matches the empty-name form
                     // below.
-                    string[] resultString = type.PCTFILE.Split('s');
+                    string[] resultString = type.PCTFILE.Split(new[] { 's' }, 2);
                     if (resultString.Length > 1)
                     {
                         // ".." becomes "." and every "/" is dropped, so the same picture name
@@ -189,7 +189,7 @@ namespace DALRITIX
                         request.Method = "HEAD";
                         try
                         {
-                            response = (HttpWebResponse)request.GetResponse();
+                            response = (HttpWebResponse)await request.GetResponseAsync();
                             // The page is disabled while details open so a second tap cannot push
                             // another page; ContentPage_Appearing enables it again.
                             this.Content.IsEnabled = false;
@@ -198,6 +198,7 @@ namespace DALRITIX
                         }
                         catch (WebException ex)
                         {
+                            ex.Response?.Close();
                             await Navigation.PushAsync(new UploadImage(type.TAGNO,type.ITEMID));
                             newsCategories.SelectedItem = null;
                         }

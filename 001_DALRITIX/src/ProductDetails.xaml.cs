@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using DALRITIX;
 
@@ -154,7 +155,7 @@ namespace DALRITIX
         private async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             this.Content.IsEnabled = false;
-            Navigation.PushAsync(new ZoomImage(imgfull.Source)); 
+            await Navigation.PushAsync(new ZoomImage(imgfull.Source)); 
             this.Content.IsEnabled = true;
         }
         /// <summary>
@@ -207,15 +208,16 @@ namespace DALRITIX
 
                     try
                     {
-                        response = (HttpWebResponse)request.GetResponse();
+                        response = (HttpWebResponse)await request.GetResponseAsync();
                         this.Content.IsEnabled =  false;
                         Clickimgstk.IsVisible = false;
                         imgfullstk.IsVisible = true;
                         this.Content.IsEnabled = true;
                      
                     }
-                    catch (WebException)
+                    catch (WebException ex)
                     {
+                        ex.Response?.Close();
                         Clickimgstk.IsVisible = true;
                         imgfullstk.IsVisible = false;
                     }
@@ -240,14 +242,20 @@ namespace DALRITIX
         /// </summary>
         private async  void head(int? ITEMID, string TAGNO)
         {
-            G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "USERMASTER/GETSTONE?Itemid=" + ITEMID + "&Tagno=" + TAGNO);
-            if (G_obj.response.IsSuccessStatusCode)
+            try
             {
-                // STONELIST is static, so it is shared by every instance of this page. It is
-                // replaced only on a success status. Otherwise the view keeps whatever list was
-                // last loaded by any instance.
-                STONELIST = JsonConvert.DeserializeObject<List<STONEDET>>(Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result));
-                StoneListView.ItemsSource = STONELIST;
+                G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "USERMASTER/GETSTONE?Itemid=" + ITEMID + "&Tagno=" + TAGNO);
+                if (G_obj.response.IsSuccessStatusCode)
+                {
+                    // STONELIST is static, so it is shared by every instance of this page. It is
+                    // replaced only on a success status. Otherwise the view keeps whatever list was
+                    // last loaded by any instance.
+                    STONELIST = JsonConvert.DeserializeObject<List<STONEDET>>(Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result));
+                    StoneListView.ItemsSource = STONELIST;
+                }
+            }
+            catch (Exception)
+            {
             }
             StoneListView.ItemsSource = STONELIST;
         }
@@ -266,7 +274,8 @@ namespace DALRITIX
             }
         }
        /// <summary>
-       /// The download is synchronous and returns the whole body in memory.
+       /// The download is synchronous and returns the whole body in memory; OnShare runs it off the
+       /// UI thread.
        /// </summary>
        public  byte[] GetBytes(string url)
         {
@@ -302,7 +311,7 @@ namespace DALRITIX
                         File.Delete(localImage);
                     }
 
-                    File.WriteAllBytes(localImage, GetBytes(gets.PCTFILE));
+                    File.WriteAllBytes(localImage, await Task.Run(() => GetBytes(gets.PCTFILE)));
                     files.Add(new ShareFile(localImage));
 
                 }
@@ -322,7 +331,7 @@ namespace DALRITIX
                         File.Delete(localImage);
                     }
 
-                    File.WriteAllBytes(localImage, GetBytes(get.PCTFILE));
+                    File.WriteAllBytes(localImage, await Task.Run(() => GetBytes(get.PCTFILE)));
                     files.Add(new ShareFile(localImage));
                 }
 
@@ -339,7 +348,7 @@ namespace DALRITIX
             }
             catch (Exception)
             {
-
+                await DisplayAlert(App.RootName, "Something Went Wrong" + Environment.NewLine + "Please Try Again Later", "OK");
             }
         }
 

@@ -78,7 +78,7 @@ namespace DALRITIX
                         // Only the part after the first 's' in PCTFILE is used, with ".." turned
                         // into "." and slashes removed. With no 's' in PCTFILE the path stays
                         // empty.
-                        String[] selectedimgname = items.PCTFILE.Split('s');
+                        String[] selectedimgname = items.PCTFILE.Split(new[] { 's' }, 2);
                         if (selectedimgname.Length > 1)
                         {
                             imgpath = selectedimgname[1].Replace("..", ".").ToString().Replace("/", "").ToString();
@@ -155,17 +155,18 @@ namespace DALRITIX
 
                             try
                             {
-                                response = (HttpWebResponse)request.GetResponse();
+                                response = (HttpWebResponse)await request.GetResponseAsync();
 
                                 this.Content.IsEnabled = false;
-                                // Not awaited, so the content is enabled again right after the
-                                // push starts.
-                                Navigation.PushAsync(new ProductDetails(items));
+                                // Awaited, so the content is enabled again only once the details
+                                // page is shown.
+                                await Navigation.PushAsync(new ProductDetails(items));
                         newsCategories.SelectedItem = null;
                                 this.Content.IsEnabled = true;
                             }
                             catch (WebException error)
                             {
+                                error.Response?.Close();
                                 await Navigation.PushAsync(new UploadImage(items.TAGNO,items.ITEMID));
 
                         newsCategories.SelectedItem = null;
@@ -194,8 +195,7 @@ namespace DALRITIX
         }
 
         /// <summary>
-        /// Closes the top popup each time the page appears. If no popup is open, the call throws
-        /// and the catch swallows it.
+        /// Closes the top popup, if one is open, each time the page appears.
         /// </summary>
         private async void ContentPage_Appearing(object sender, EventArgs e)
         {
@@ -208,7 +208,8 @@ namespace DALRITIX
             try
             {
                 this.Content.IsEnabled = true;
-                await PopupNavigation.Instance.PopAsync(true);
+                if (PopupNavigation.Instance.PopupStack.Count > 0)
+                    await PopupNavigation.Instance.PopAsync(true);
 
                 // Resets the grid to App.CATEGORIES each time the page appears, so any list set
                 // through SETGALLERY is replaced.
@@ -280,7 +281,7 @@ namespace DALRITIX
         }
 
         /// <summary>
-        /// Each picture is downloaded in full, synchronously, into the cache directory, then all
+        /// Each picture is downloaded in full, off the UI thread, into the cache directory, then all
         /// are shared in one request. A failure on any item cancels the whole share.
         /// </summary>
         async void OnShare()
@@ -310,7 +311,7 @@ namespace DALRITIX
                             File.Delete(local);
                         }
 
-                        File.WriteAllBytes(local, GetBytes(temp.PCTFILE));
+                        File.WriteAllBytes(local, await Task.Run(() => GetBytes(temp.PCTFILE)));
                         fileassys.Add(new ShareFile(local));
 
                     }

@@ -120,9 +120,9 @@ namespace DALRITIX
             }
             catch (Exception ex)
             {
-                // After this pop, execution falls through to the pop below, so an exception here
-                // leads to two pops.
+                // This pop stands in for the one below, so the popup is popped once.
                 await PopupNavigation.Instance.PopAsync(true);
+                return;
             }
             await PopupNavigation.Instance.PopAsync(true);
         }
@@ -138,25 +138,25 @@ namespace DALRITIX
                  GetQRcode = (results[x].DisplayValue);
                 text += string.Format("Type : {0}, Value : {1}{2}", results[x].BarcodeType, GetQRcode, Environment.NewLine);
             }
-            // Page state and the network check run on the main thread, because the detection event
-            // may arrive on another thread.
+            // Page state, the views and the network check run on the main thread, because the
+            // detection event may arrive on another thread.
             Device.BeginInvokeOnMainThread(async () =>
             {
                 QRCODERESULT = GetQRcode.ToString();
                 // CheckTagNo is async void, so this call does not wait for it. Any failure inside
-                // it, including an empty result list, is silently ignored.
+                // it, including an empty result list, is reported as a mismatch.
                 CheckTagNo();
+                ScanGrid.IsVisible = false;
+                ScanCamera.IsEnabled = false;
             });
-            ScanGrid.IsVisible = false;
-            ScanCamera.IsEnabled = false;
         }
         private async void CheckTagNo()
         {
             try
             {
                 string rast = "";
-                // The scanned text is appended to the query unencoded.
-                G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQRTAGKEY?QRTAGKEY=" + QRCODERESULT);
+                // The scanned text is escaped as one query value.
+                G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQRTAGKEY?QRTAGKEY=" + Uri.EscapeDataString(QRCODERESULT));
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
                      rast = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
@@ -178,7 +178,7 @@ namespace DALRITIX
                 }
             } catch (Exception ex)
             {
-
+                await DisplayAlert(App.RootName, "ItemId or TagNo Not Match", "Ok");
             }
         }
         private async void UploadFile_Clicked(object sender, EventArgs e)
@@ -214,7 +214,7 @@ namespace DALRITIX
                     string rast = "";
                     // Convert.ToInt32 throws on a non-numeric item id. That exception lands in the
                     // catch and is reported as "ItemId or TagNo Not Match".
-                    G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQR?QRITEMID=" + Convert.ToInt32(ItemIdlbl.Text) + "&QRTAGNO=" + TagNolbl.Text);
+                    G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQR?QRITEMID=" + Convert.ToInt32(ItemIdlbl.Text) + "&QRTAGNO=" + Uri.EscapeDataString(TagNolbl.Text));
                     if (G_Obj.response.IsSuccessStatusCode)
                     {
                         rast = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
@@ -248,14 +248,15 @@ namespace DALRITIX
         {
             try
             {
-                var content = new MultipartFormDataContent();
+                using var content = new MultipartFormDataContent();
                 var fileContent = new ByteArrayContent(System.IO.File.ReadAllBytes(filepath));
                 string tester = Path.GetFileName(filepath);
                 content.Add(fileContent, "file", tester);
 
-                var httpClient = new System.Net.Http.HttpClient();
+                using var httpClient = new System.Net.Http.HttpClient();
                 string myUri = Method.URL + "api/Files/Upload/";   // pass your host url in Method.URL 
                 var uploadStatus = await httpClient.PostAsync(myUri, content);
+                uploadStatus.EnsureSuccessStatusCode();
                 RemotePathLabel.Text = await uploadStatus.Content.ReadAsStringAsync();
             }
             catch (Exception ex)
@@ -263,20 +264,21 @@ namespace DALRITIX
                  // This pop removes the loading popup that FileUploadToDB pushed. Each path
                  // through upload() pops it exactly once.
                  await PopupNavigation.Instance.PopAsync(true);
+                 await DisplayAlert(App.RootName, "Something Went Wrong" + Environment.NewLine + " Please Try Again Later", "OK");
                  FileImage.IsVisible = false;
                 return;
             }
             int rowposi = Convert.ToInt32(ItemIdlbl.Text);
             string updateUrl = "USERMASTER/UPDATEIMAGE";
             updateUrl = updateUrl + "?ITEMID=" + rowposi.ToString();
-            updateUrl = updateUrl + "&TAGNO=" + TagNolbl.Text;
+            updateUrl = updateUrl + "&TAGNO=" + Uri.EscapeDataString(TagNolbl.Text);
             // UploadFileName is the renamed file's name, set in FileUploadToDB before upload() is
             // called, so the recorded name matches the uploaded one.
-            updateUrl = updateUrl + "&Filename=" + UploadFileName;
+            updateUrl = updateUrl + "&Filename=" + Uri.EscapeDataString(UploadFileName);
             try
             {
-                // This runs only if the multipart post did not throw. A non-success upload status
-                // still reaches here, because that status is never checked.
+                // This runs only if the multipart post succeeded; a non-success upload status
+                // throws above.
                 G_Obj.response = await G_Obj.client.PostAsync(Method.URL + updateUrl, new StringContent("", Encoding.UTF8, "application/json"));
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
@@ -308,7 +310,7 @@ namespace DALRITIX
             try
             {
                 // This loading popup stays open across upload(), and upload() pops it on every
-                // path. If SPVALUE returns a non-success status, nothing pops it.
+                // path. If SPVALUE returns a non-success status, the else below pops it.
                 await PopupNavigation.Instance.PushAsync(new LoadingPopupPage(), true);
                 returnsp.ITEMID = ItemIdlbl.Text;
                 returnsp.TAGNO = TagNolbl.Text;
@@ -325,7 +327,8 @@ namespace DALRITIX
                         {
                             // This repeats GetLotNo() inline. It uses G_Obj.URL, while the other
                             // calls use Method.URL.
-                            G_Obj.response = await G_Obj.client.GetAsync(G_Obj.URL + "USERMASTER/GETLOTNO?TAGNO=" + TagNolbl.Text);
+                            G_Obj.response = await G_Obj.client.GetAsync(G_Obj.URL + "USERMASTER/GETLOTNO?TAGNO=" + Uri.EscapeDataString(TagNolbl.Text));
+                            G_Obj.response.EnsureSuccessStatusCode();
                             if (G_Obj.response.IsSuccessStatusCode)
                             {
                                 var LOTNO2 = JsonConvert.DeserializeObject<string>(Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result));
@@ -345,7 +348,10 @@ namespace DALRITIX
                         }
                         catch (Exception EE)
                         {
+                            // Without the lot number the file can't be named, so the upload stops.
+                            await PopupNavigation.Instance.PopAsync(true);
                             await DisplayAlert(App.RootName, "Something Went Wrong", "ok");
+                            return;
                         }
                         try
                         {
@@ -354,9 +360,7 @@ namespace DALRITIX
                             string Ext = System.IO.Path.GetExtension(ImageFileName);
                             String newname1 = "";
                             // An example of the name: with lot "ML42", item 17 and tag "A5", a
-                            // ".jpg" photo becomes "ML42I17TA5.jpg". When GETLOTNO fails, LOTNO
-                            // keeps its value from the previous upload, or stays "" on the first
-                            // upload.
+                            // ".jpg" photo becomes "ML42I17TA5.jpg".
                             newname1 = LOTNO + "I" + rowposi.ToString() + "T" + TagNolbl.Text + Ext;
                             string pathe = System.IO.Path.GetDirectoryName(ImageFileName);
                             string fileNeme = newname1;
@@ -403,6 +407,11 @@ namespace DALRITIX
                         return;
                     }
                 }
+                else
+                {
+                    await PopupNavigation.Instance.PopAsync(true);
+                    await DisplayAlert(App.RootName, "Something Went Wrong" + Environment.NewLine + " Please Try Again Later", "OK");
+                }
             }
             catch (Exception ex)
             {
@@ -443,7 +452,7 @@ namespace DALRITIX
         {
             try
             {
-                G_Obj.response = await G_Obj.client.GetAsync(G_Obj.URL + "USERMASTER/GETLOTNO?TAGNO=" + TagNolbl.Text);
+                G_Obj.response = await G_Obj.client.GetAsync(G_Obj.URL + "USERMASTER/GETLOTNO?TAGNO=" + Uri.EscapeDataString(TagNolbl.Text));
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
                     var LOTNO2 = JsonConvert.DeserializeObject<string>(Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result));

@@ -43,6 +43,9 @@ namespace DALRITIX.Tests
             Send("back");
             Send("item 5");
             Assert.DoesNotContain("Stone Amount", Send("tap Product Details"));
+
+            Send("back");
+            ServerDown(() => Assert.DoesNotContain("! ", Send("item 1")));
         }
 
         [Fact]

@@ -11,9 +11,15 @@ namespace DALRITIX.Tests
     public class LoginTests
     {
         [Fact]
-        public void User_picker_lists_the_server_user_names()
+        public void User_picker_lists_the_server_user_names_and_stays_empty_without_the_server()
         {
             Assert.Contains("txtUserName: Select USERID* (ADMIN | STAFF)", Start());
+            ServerDown(() =>
+            {
+                var down = Start();
+                Assert.Contains("txtUserName: Select USERID* ()", down);
+                Assert.DoesNotContain("! ", down);
+            });
         }
 
         [Fact]

@@ -46,6 +46,17 @@ namespace DALRITIX.Tests
             Send("tap Select");
             Send("item 3");
             Assert.DoesNotContain("<Mark.png>", Send("tap Clear"));
+
+            var setPicture = Server + "/cattest/USERMASTER/UPDATEIMAGE?ITEMID=19&TAGNO=1002&Filename=";
+            try
+            {
+                Http.PostAsync(setPicture + "ML7I19T1002s.png", null).Wait();
+                SearchLive();
+                Send("tap Select");
+                Send("item 2");
+                Assert.Contains("imgpath=ML7I19T1002s.png&imgname=ML7I19T1002s.png", ShowResult.ShareLink);
+            }
+            finally { Http.PostAsync(setPicture, null).Wait(); }
         }
     }
 }

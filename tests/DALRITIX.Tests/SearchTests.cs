@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using StandIn;
 using Xunit;
 using static DALRITIX.Tests.TheApp;
 
@@ -98,7 +100,11 @@ namespace DALRITIX.Tests
             Send("tap Todateclear");
             Send("pick Salesfromlbl 2026-01-01");
             Send("pick Salestolbl 2026-06-30");
-            var found = Send("tap SEARCH");
+            var culture = Phone.RunOnMain(() => CultureInfo.CurrentCulture);
+            Phone.RunOnMain(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+            string found;
+            try { found = Send("tap SEARCH"); }
+            finally { Phone.RunOnMain(() => CultureInfo.CurrentCulture = culture); }
             Assert.Contains("== ShowResult", found);
             Assert.Contains("SOLD | <smallloading.gif> | <ML9I20T2001.png> | CHAIN | ROPE CHAIN | 2001", found);
             Assert.DoesNotContain("3201", found);
@@ -127,7 +133,7 @@ namespace DALRITIX.Tests
         }
 
         [Fact]
-        public void Search_with_no_match_says_No_Records_Found()
+        public void Search_with_no_match_or_no_server_says_so()
         {
             SignIn();
             Send("type tagentrylbl 9999");
@@ -135,6 +141,16 @@ namespace DALRITIX.Tests
             Assert.Contains("== MainPage", none);
             Assert.Contains("No Records Found", none);
             Assert.DoesNotContain("-- popup", none);
+
+            Start();
+            ServerDown(() =>
+            {
+                TapSignIn();
+                Send("back");
+                var down = Send("tap SEARCH");
+                Assert.Contains("Something Went Wrong", down);
+                Assert.DoesNotContain("-- popup", down);
+            });
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using DALRITIX.Droid;
 using DALRITIX.Model;
 using StandIn;
@@ -73,6 +75,17 @@ namespace DALRITIX.Tests
         {
             SignIn();
             return Send("tap SEARCH");
+        }
+
+        /// <summary>Runs action with the pages it builds pointed at a loopback port where no server listens.</summary>
+        public static void ServerDown(Action action)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Methods.Server = "http://" + listener.LocalEndpoint;
+            listener.Stop();
+            try { action(); }
+            finally { Methods.Server = Server; }
         }
 
         /// <summary>The server's answer to a GET on its API.</summary>

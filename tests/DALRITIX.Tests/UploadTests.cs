@@ -82,6 +82,13 @@ namespace DALRITIX.Tests
                 Send("type ItemIdlbl 32");
                 Send("type TagNolbl 3201");
                 ChoosePhoto();
+                var taken = Directory.CreateDirectory(Path.Combine(Uploads, "ML12I32T3201.png"));
+                var refused = Send("tap Upload");
+                taken.Delete();
+                Assert.Contains("Something Went Wrong", refused);
+                Assert.DoesNotContain("UploadSuccessPopup", refused);
+                Send("answer OK");
+                ChoosePhoto();
                 var uploaded = Send("tap Upload");
                 Assert.Contains("(sound played: 1644 bytes)", uploaded);
                 Assert.Contains("-- popup UploadSuccessPopup --", uploaded);

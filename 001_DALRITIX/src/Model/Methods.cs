@@ -43,8 +43,8 @@ namespace DALRITIX.Model
                 request.Proxy = (IWebProxy)myWebProxy;
                 // Blocking call; running it on the UI thread freezes the app until the response
                 // arrives.
-                WebResponse mde = request.GetResponse();
-                StreamReader stre = new StreamReader(mde.GetResponseStream());
+                using WebResponse mde = request.GetResponse();
+                using StreamReader stre = new StreamReader(mde.GetResponseStream());
                 return stre.ReadToEnd();
 
             }
