@@ -281,17 +281,17 @@ namespace DALRITIX
             if (getimg.Count == 0)
             {
                 await DisplayAlert(App.RootName, "No Image Selected", "Ok");
-                Class1.Test.Clear();
+                GalleryItem.ShareLinks.Clear();
 
                 return;
             }
             // OnShare is not awaited. Its loop works on a copy of getimg, so clearing the list
             // below does not change the files being shared.
             OnShare();
-            Class1.Test.Clear();
+            GalleryItem.ShareLinks.Clear();
             // An empty i leaves selection mode. Select_Clicked sets it to "1".
             i = "";
-            foreach (Class1 c in getimg)
+            foreach (GalleryItem c in getimg)
             {
                 c.Img = "";
             }
@@ -307,7 +307,7 @@ namespace DALRITIX
         private void Clear_Clicked(object sender, EventArgs e)
         {
             i = "";
-            Class1.Test.Clear();
+            GalleryItem.ShareLinks.Clear();
             // This loop variable shadows the field i. Only the items' Img is cleared here.
             foreach (var i in getimg)
             {

@@ -18,7 +18,7 @@ namespace DALRITIX
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainPage : ContentPage
     {
-        Class1 _vm;
+        GalleryItem _vm;
         Methods G_obj = new Methods();
 
         Methods G_Obj = new Methods();
@@ -27,7 +27,7 @@ namespace DALRITIX
         SPREQUEST PREQUEST = new SPREQUEST();
         public string i = "";
         public string ImageLink = "";
-        public ObservableCollection<Class1> getimg = new ObservableCollection<Class1>();
+        public ObservableCollection<GalleryItem> getimg = new ObservableCollection<GalleryItem>();
 
         public string CostNullCheck = "";
         public string MetalNullCheck = "";
@@ -39,10 +39,10 @@ namespace DALRITIX
         {
             InitializeComponent();
             GetData();
-            newsCategories.ItemsSource = Class1._MainList;
+            newsCategories.ItemsSource = GalleryItem._MainList;
 
         }
-        public MainPage(ObservableCollection<Class1> categories)
+        public MainPage(ObservableCollection<GalleryItem> categories)
         {
             InitializeComponent();
             GetData();
@@ -53,7 +53,7 @@ namespace DALRITIX
         /// The source is set to null first so the gallery rebuilds even when the same collection is
         /// passed again.
         /// </summary>
-        public async void SETGALLERY(ObservableCollection<Class1> categories)
+        public async void SETGALLERY(ObservableCollection<GalleryItem> categories)
         {
             newsCategories.ItemsSource = null;
             newsCategories.ItemsSource = categories;
@@ -106,7 +106,7 @@ namespace DALRITIX
         /// </summary>
         private async void newsCategories_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Class1 type = newsCategories.SelectedItem as Class1;
+            GalleryItem type = newsCategories.SelectedItem as GalleryItem;
            
 
             try
@@ -127,7 +127,7 @@ namespace DALRITIX
                         IMGRESULT = resultString[1].Replace("..", ".").ToString().Replace("/", "").ToString();
                     }
                     // The trailing newline is part of the link, so a link is compared, added and
-                    // removed with it in Class1.Test.
+                    // removed with it in GalleryItem.ShareLinks.
                     var ImageLinkurl = @"http://203.0.113.10:4081/catalog/Gallery.aspx?imgpath=" + IMGRESULT + "&imgname=" + IMGRESULT + Environment.NewLine;
                     var nullvalue = @"http://203.0.113.10:4081/catalog/Gallery.aspx?imgpath=&imgname=" + Environment.NewLine;
 
@@ -142,17 +142,17 @@ namespace DALRITIX
 
                     // Tapping a marked image removes its link and tapping an unmarked one adds it,
                     // so each tap toggles the share state.
-                    if (Class1.Test.Contains(ImageLinkurl))
+                    if (GalleryItem.ShareLinks.Contains(ImageLinkurl))
                     {
-                        Class1.Test.Remove(ImageLinkurl);
+                        GalleryItem.ShareLinks.Remove(ImageLinkurl);
                         // ShareUrl is rebuilt from the whole list after every change, so it always
-                        // matches Class1.Test.
-                        Class1.ShareUrl = String.Join(Environment.NewLine, Class1.Test.ToArray());
+                        // matches GalleryItem.ShareLinks.
+                        GalleryItem.ShareUrl = String.Join(Environment.NewLine, GalleryItem.ShareLinks.ToArray());
                     }
                     else
                     {
-                        Class1.Test.Add(ImageLinkurl);
-                        Class1.ShareUrl = String.Join(Environment.NewLine, Class1.Test.ToArray());
+                        GalleryItem.ShareLinks.Add(ImageLinkurl);
+                        GalleryItem.ShareUrl = String.Join(Environment.NewLine, GalleryItem.ShareLinks.ToArray());
                     }
                     // getimg and the "Mark.png" badge are toggled alongside the link list, so the
                     // tick shown on an item follows its share state.

@@ -23,7 +23,7 @@ namespace DALRITIX
         public int? GetItemId;
         public int? GetNewsItemId;
         Methods G_obj = new Methods();
-        public ProductDetails(Class1 item)
+        public ProductDetails(GalleryItem item)
         {
             InitializeComponent();
             this.Content.IsEnabled = true;
@@ -117,7 +117,7 @@ namespace DALRITIX
 
         public string CheckPctFile = "";
         private NewsCategory gets;
-        private Class1 get;
+        private GalleryItem get;
         public string GetTAgNO = "";
         public string GetnewsTAgNO = "";
         public string i = "";

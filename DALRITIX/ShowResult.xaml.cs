@@ -25,7 +25,7 @@ namespace DALRITIX
         Model.SPRETURN sPRETURN = new Model.SPRETURN();
         Model.SPREQUEST sPREQUEST = new Model.SPREQUEST();
         public string i = "";
-        private Class1 _vm;
+        private GalleryItem _vm;
         public ObservableCollection<NewsCategory> getimg = new ObservableCollection<NewsCategory>();
        
         public ShowResult()
@@ -97,17 +97,17 @@ namespace DALRITIX
                             return;
                         }
 
-                        // Class1.Test and getimg are toggled together, so a second tap removes the
-                        // link and the mark.
-                        if (Class1.Test.Contains(NewLink))
+                        // GalleryItem.ShareLinks and getimg are toggled together, so a second tap
+                        // removes the link and the mark.
+                        if (GalleryItem.ShareLinks.Contains(NewLink))
                         {
-                            Class1.Test.Remove(NewLink);
-                            ShareLink = string.Join(Environment.NewLine, Class1.Test.ToArray());
+                            GalleryItem.ShareLinks.Remove(NewLink);
+                            ShareLink = string.Join(Environment.NewLine, GalleryItem.ShareLinks.ToArray());
                         }
                         else
                         {
-                            Class1.Test.Add(NewLink);
-                            ShareLink = string.Join(Environment.NewLine, Class1.Test.ToArray());
+                            GalleryItem.ShareLinks.Add(NewLink);
+                            ShareLink = string.Join(Environment.NewLine, GalleryItem.ShareLinks.ToArray());
                         }
                 #endregion
 
@@ -241,13 +241,13 @@ namespace DALRITIX
             if (getimg.Count == 0)
             {
                 await DisplayAlert(App.RootName, "No Image Selected", "Ok");
-                Class1.Test.Clear();
+                GalleryItem.ShareLinks.Clear();
                 return;
             }
             // OnShare is async void and not awaited. It first copies getimg with ToList, so
             // clearing getimg below does not change the files being shared.
             OnShare();
-            Class1.Test.Clear();
+            GalleryItem.ShareLinks.Clear();
             i = "";
             foreach (var item in getimg)
             {
@@ -264,7 +264,7 @@ namespace DALRITIX
         private void Clear_Clicked(object sender, EventArgs e)
         {
             i = "";
-            Class1.Test.Clear();
+            GalleryItem.ShareLinks.Clear();
             foreach (var item in getimg)
             {
                 item.Img = "";

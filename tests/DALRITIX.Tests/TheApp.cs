@@ -48,7 +48,7 @@ namespace DALRITIX.Tests
             MainPage.SUBITEMMASTsel = new SUBITEMMAST();
             MainPage.DESIGNERsel = new DESIGNER();
             MainPage.NEWDESIGNERsel = new NEWSDESIGNER();
-            Class1.Test.Clear();
+            GalleryItem.ShareLinks.Clear();
             return Phone.Start(typeof(MainActivity));
         }
 
