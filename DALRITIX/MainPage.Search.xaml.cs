@@ -289,8 +289,8 @@ namespace DALRITIX
             // below does not change the files being shared.
             OnShare();
             GalleryItem.ShareLinks.Clear();
-            // An empty i leaves selection mode. Select_Clicked sets it to "1".
-            i = "";
+            // An empty SelectMode leaves selection mode. Select_Clicked sets it to "1".
+            SelectMode = "";
             foreach (GalleryItem c in getimg)
             {
                 c.Img = "";
@@ -301,17 +301,16 @@ namespace DALRITIX
 
         private void Select_Clicked(object sender, EventArgs e)
         {
-            i = "1";
+            SelectMode = "1";
         }
 
         private void Clear_Clicked(object sender, EventArgs e)
         {
-            i = "";
+            SelectMode = "";
             GalleryItem.ShareLinks.Clear();
-            // This loop variable shadows the field i. Only the items' Img is cleared here.
-            foreach (var i in getimg)
+            foreach (var item in getimg)
             {
-                i.Img = "";
+                item.Img = "";
             }
             getimg.Clear();
         }

@@ -25,7 +25,7 @@ namespace DALRITIX
         SPRETURN sPRETURN = new SPRETURN();
         SPREQUEST sPREQUEST = new SPREQUEST();
         SPREQUEST PREQUEST = new SPREQUEST();
-        public string i = "";
+        public string SelectMode = "";
         public string ImageLink = "";
         public ObservableCollection<GalleryItem> getimg = new ObservableCollection<GalleryItem>();
 
@@ -111,9 +111,9 @@ namespace DALRITIX
 
             try
             {
-                // When i is "1" a tap marks or unmarks the image for sharing and returns before
+                // When SelectMode is "1" a tap marks or unmarks the image for sharing and returns before
                 // the details check below.
-                if (i == "1")
+                if (SelectMode == "1")
                 {
                     string IMGRESULT = "";
                     // Only the part after the first lowercase 's' in the picture path is kept;

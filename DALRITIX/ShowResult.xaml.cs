@@ -18,13 +18,13 @@ namespace DALRITIX
     public partial class ShowResult : ContentPage
     {
         /// <summary>
-        /// Page state: "i" set to "1" means selection mode is on, and getimg holds the items marked
-        /// in it.
+        /// Page state: SelectMode set to "1" means selection mode is on, and getimg holds the items
+        /// marked in it.
         /// </summary>
         Model.Methods G_Obj = new Model.Methods();
         Model.SPRETURN sPRETURN = new Model.SPRETURN();
         Model.SPREQUEST sPREQUEST = new Model.SPREQUEST();
-        public string i = "";
+        public string SelectMode = "";
         private GalleryItem _vm;
         public ObservableCollection<NewsCategory> getimg = new ObservableCollection<NewsCategory>();
        
@@ -71,7 +71,7 @@ namespace DALRITIX
 
             try
             {
-                if (i == "1")
+                if (SelectMode == "1")
                 {
                     #region
                         string imgpath = "";
@@ -248,7 +248,7 @@ namespace DALRITIX
             // clearing getimg below does not change the files being shared.
             OnShare();
             GalleryItem.ShareLinks.Clear();
-            i = "";
+            SelectMode = "";
             foreach (var item in getimg)
             {
                 item.Img = "";
@@ -258,12 +258,12 @@ namespace DALRITIX
 
         private void Select_Clicked(object sender, EventArgs e)
         {
-            i = "1";
+            SelectMode = "1";
         }
 
         private void Clear_Clicked(object sender, EventArgs e)
         {
-            i = "";
+            SelectMode = "";
             GalleryItem.ShareLinks.Clear();
             foreach (var item in getimg)
             {
