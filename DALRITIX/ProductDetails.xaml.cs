@@ -59,7 +59,7 @@ namespace DALRITIX
             CheckPctFile = item.PCTFILE.ToString();
             GetTAgNO = item.TAGNO.ToString();
             GetItemId = item.ITEMID;
-            head(item.ITEMID, item.TAGNO);
+            LoadStones(item.ITEMID, item.TAGNO);
             
 
             // A null STONEAMT compares unequal to zero, so the stone row stays visible for it
@@ -106,7 +106,7 @@ namespace DALRITIX
             // pick between the gets and get fields. Only the field matching the constructor used
             // is ever set.
             Check = "1";
-            head(item.ITEMID, item.TAGNO);
+            LoadStones(item.ITEMID, item.TAGNO);
 
 
             if (item.STONEAMT == 0.00M || item.STONEAMT == 0.0M)
@@ -240,7 +240,7 @@ namespace DALRITIX
         /// This is async void, so the constructor does not wait for it. The stone list fills in
         /// after the page is built.
         /// </summary>
-        private async  void head(int? ITEMID, string TAGNO)
+        private async  void LoadStones(int? ITEMID, string TAGNO)
         {
             try
             {

@@ -286,7 +286,7 @@ namespace DALRITIX
         /// </summary>
         async void OnShare()
         {
-            List<ShareFile> fileassys = new List<ShareFile>();
+            List<ShareFile> files = new List<ShareFile>();
             try
             {
                 foreach (var item in getimg.ToList())
@@ -312,13 +312,13 @@ namespace DALRITIX
                         }
 
                         File.WriteAllBytes(local, await Task.Run(() => GetBytes(temp.PCTFILE)));
-                        fileassys.Add(new ShareFile(local));
+                        files.Add(new ShareFile(local));
 
                     }
                 }
                 await Share.RequestAsync(new ShareMultipleFilesRequest
                 {
-                    Files = fileassys,
+                    Files = files,
                     Title = "Sharing image"
                 });
             }

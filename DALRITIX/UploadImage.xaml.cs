@@ -21,14 +21,14 @@ namespace DALRITIX
     public partial class UploadImage : ContentPage
     {
         private byte[] imgData;
-        public class CHECHQR
+        public class CHECKQR
         {
             public string itemid { get; set; }
             public string tagno { get; set; }
         }
         public bool isPageLoaded { get; set; }
         public static List<NewsCategory> CATEGORIES = new List<NewsCategory>();
-        public List<CHECHQR> chechqr = new List<CHECHQR>();
+        public List<CHECKQR> checkqr = new List<CHECKQR>();
         Methods Method = new Methods();
         public String ImageFileName = "";
         public string filepath = "";
@@ -154,18 +154,18 @@ namespace DALRITIX
         {
             try
             {
-                string rast = "";
+                string result = "";
                 // The scanned text is escaped as one query value.
                 G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQRTAGKEY?QRTAGKEY=" + Uri.EscapeDataString(QRCODERESULT));
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
-                     rast = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
-                    chechqr = JsonConvert.DeserializeObject<List<CHECHQR>>(rast);
+                     result = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
+                    checkqr = JsonConvert.DeserializeObject<List<CHECKQR>>(result);
 
                     // The server's values overwrite whatever the user typed. An empty item id
                     // means no match.
-                    ItemIdlbl.Text = chechqr[0].itemid.ToString();
-                    TagNolbl.Text = chechqr[0].tagno.ToString();
+                    ItemIdlbl.Text = checkqr[0].itemid.ToString();
+                    TagNolbl.Text = checkqr[0].tagno.ToString();
                     if (ItemIdlbl.Text == "")
                     {
                         await DisplayAlert(App.RootName, "ItemId or TagNo Not Match", "Ok");
@@ -211,19 +211,19 @@ namespace DALRITIX
                 }
                 if (!string.IsNullOrEmpty(ItemIdlbl.Text) & !string.IsNullOrEmpty(TagNolbl.Text))
                 {
-                    string rast = "";
+                    string result = "";
                     // Convert.ToInt32 throws on a non-numeric item id. That exception lands in the
                     // catch and is reported as "ItemId or TagNo Not Match".
                     G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQR?QRITEMID=" + Convert.ToInt32(ItemIdlbl.Text) + "&QRTAGNO=" + Uri.EscapeDataString(TagNolbl.Text));
                     if (G_Obj.response.IsSuccessStatusCode)
                     {
-                        rast = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
-                        chechqr = JsonConvert.DeserializeObject<List<CHECHQR>>(rast);
+                        result = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
+                        checkqr = JsonConvert.DeserializeObject<List<CHECKQR>>(result);
 
-                        // An empty result list makes chechqr[0] throw, and that is handled the
+                        // An empty result list makes checkqr[0] throw, and that is handled the
                         // same way as a mismatch.
-                        ItemIdlbl.Text = chechqr[0].itemid.ToString();
-                        TagNolbl.Text = chechqr[0].tagno.ToString();
+                        ItemIdlbl.Text = checkqr[0].itemid.ToString();
+                        TagNolbl.Text = checkqr[0].tagno.ToString();
                         if (ItemIdlbl.Text == "")
                         {
                             await PopupNavigation.Instance.PopAsync(true);
@@ -250,8 +250,8 @@ namespace DALRITIX
             {
                 using var content = new MultipartFormDataContent();
                 var fileContent = new ByteArrayContent(System.IO.File.ReadAllBytes(filepath));
-                string tester = Path.GetFileName(filepath);
-                content.Add(fileContent, "file", tester);
+                string fileName = Path.GetFileName(filepath);
+                content.Add(fileContent, "file", fileName);
 
                 using var httpClient = new System.Net.Http.HttpClient();
                 string myUri = Method.URL + "api/Files/Upload/";   // pass your host url in Method.URL 
@@ -268,9 +268,9 @@ namespace DALRITIX
                  FileImage.IsVisible = false;
                 return;
             }
-            int rowposi = Convert.ToInt32(ItemIdlbl.Text);
+            int itemId = Convert.ToInt32(ItemIdlbl.Text);
             string updateUrl = "USERMASTER/UPDATEIMAGE";
-            updateUrl = updateUrl + "?ITEMID=" + rowposi.ToString();
+            updateUrl = updateUrl + "?ITEMID=" + itemId.ToString();
             updateUrl = updateUrl + "&TAGNO=" + Uri.EscapeDataString(TagNolbl.Text);
             // UploadFileName is the renamed file's name, set in FileUploadToDB before upload() is
             // called, so the recorded name matches the uploaded one.
@@ -355,13 +355,13 @@ namespace DALRITIX
                         }
                         try
                         {
-                            int rowposi = Convert.ToInt32(ItemIdlbl.Text);
+                            int itemId = Convert.ToInt32(ItemIdlbl.Text);
                             local = ImageFileName.ToString();
                             string Ext = System.IO.Path.GetExtension(ImageFileName);
                             String newname1 = "";
                             // An example of the name: with lot "ML42", item 17 and tag "A5", a
                             // ".jpg" photo becomes "ML42I17TA5.jpg".
-                            newname1 = LOTNO + "I" + rowposi.ToString() + "T" + TagNolbl.Text + Ext;
+                            newname1 = LOTNO + "I" + itemId.ToString() + "T" + TagNolbl.Text + Ext;
                             string pathe = System.IO.Path.GetDirectoryName(ImageFileName);
                             string fileNeme = newname1;
                             string saveImgPath = pathe + "/" + fileNeme;

@@ -40,12 +40,12 @@ namespace DALRITIX.Model
 
                 WebRequest request = WebRequest.Create(finalUrl);
                 request.Credentials = CredentialCache.DefaultCredentials;
-                request.Proxy = (IWebProxy)myWebProxy;
+                request.Proxy = myWebProxy;
                 // Blocking call; running it on the UI thread freezes the app until the response
                 // arrives.
-                using WebResponse mde = request.GetResponse();
-                using StreamReader stre = new StreamReader(mde.GetResponseStream());
-                return stre.ReadToEnd();
+                using WebResponse response = request.GetResponse();
+                using StreamReader reader = new StreamReader(response.GetResponseStream());
+                return reader.ReadToEnd();
 
             }
             catch (Exception)
