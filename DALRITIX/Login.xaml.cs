@@ -35,9 +35,8 @@ namespace DALRITIX
                 G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Usermaster/getusername");
                 if (G_obj.response.IsSuccessStatusCode)
                 {
-                    var Result = Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result);
-                    var USERNAMES = new List<string>();
-                    USERNAMES = JsonConvert.DeserializeObject<List<string>>(Result);
+                    var Result = G_obj.response.Content.ReadAsStringAsync().Result;
+                    var USERNAMES = JsonConvert.DeserializeObject<List<string>>(Result);
                     foreach (var item in USERNAMES)
                     {
                         txtUserName.Items.Add(item);
@@ -53,14 +52,14 @@ namespace DALRITIX
             try
             {
                 Context context = Android.App.Application.Context;
-                int BuildNumber = Convert.ToInt32(context.PackageManager.GetPackageInfo(context.PackageName, PackageInfoFlags.MetaData).VersionCode.ToString());
+                int BuildNumber = context.PackageManager.GetPackageInfo(context.PackageName, PackageInfoFlags.MetaData).VersionCode;
 
                 string OldVer = "";
                 string Result1 = "";
                 G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Global/GetSoftControl?CTL=WEB_APPVERSION");
                 if (G_obj.response.IsSuccessStatusCode)
                 {
-                    Result1 = Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result);
+                    Result1 = G_obj.response.Content.ReadAsStringAsync().Result;
                     Result1 = Result1.Replace(@"/""", "");
                     Result1 = Result1.Replace('"', ' ');
                     OldVer = Result1.Trim();
@@ -68,21 +67,21 @@ namespace DALRITIX
 
                 var popup = new MsgPopup(App.RootName, "Update new version from Google Play store.", App.ImagePlayUrl);
                 
-                string[] CurVer_AR = OldVer.ToString().Split('.');
-                if (BuildNumber > Convert.ToInt32(CurVer_AR[0].ToString()))
+                string[] CurVer_AR = OldVer.Split('.');
+                if (BuildNumber > Convert.ToInt32(CurVer_AR[0]))
                 {
                     
                     G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Global/UpdateAppVersion?appversion=" + BuildNumber + "&CTL=WEB_APPVERSION");
                     if (G_obj.response.IsSuccessStatusCode)
                     {
-                        Result1 = Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result);
+                        Result1 = G_obj.response.Content.ReadAsStringAsync().Result;
                         Result1 = Result1.Replace(@"/""", "");
                         Result1 = Result1.Replace('"', ' ');
                         OldVer = Result1.Trim();
                     }
                 }
 
-                if (BuildNumber < Convert.ToInt32(CurVer_AR[0].ToString()))
+                if (BuildNumber < Convert.ToInt32(CurVer_AR[0]))
                 {
                     await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(popup, true);
                     popup.Disappearing += PopUpDisappear;
@@ -147,8 +146,7 @@ namespace DALRITIX
                 G_obj.response = await G_obj.client.GetAsync(G_obj.URL + "Usermaster/Login?Uname=" + txtUserName.SelectedItem + "&pwd=" + Uri.EscapeDataString(txtPwd.Text));
                 if (G_obj.response.IsSuccessStatusCode)
                 {
-                    var Result1 = G_obj.response.Content.ReadAsStringAsync().Result;
-                    Result = Convert.ToString(Result1);
+                    Result = G_obj.response.Content.ReadAsStringAsync().Result;
                 }
                
             }
@@ -167,7 +165,7 @@ namespace DALRITIX
                 if (G_obj.response.IsSuccessStatusCode)
                 {
                     var Result1 = G_obj.response.Content.ReadAsStringAsync().Result;
-                    Result = Result1.ToString();
+                    Result = Result1;
                     App.Mobile = Result1.Replace('"', ' ').Trim();
                 }
                 lblLoading.BindingContext = "Loading";
@@ -197,7 +195,7 @@ namespace DALRITIX
                     this.Content.IsEnabled = true;
                 }
                     App.Mobile = txtUserName.SelectedItem.ToString();
-                    App.Pwd = txtPwd.Text.ToString();
+                    App.Pwd = txtPwd.Text;
 
 
             }

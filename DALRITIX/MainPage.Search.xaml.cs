@@ -108,7 +108,7 @@ namespace DALRITIX
                 sprequest.TONETWT = Netwttolbl.Text;
                 // Any status text containing "ALL" is sent as an empty string. Otherwise the label
                 // text is sent as is.
-                sprequest.STATUS = Statuslbl.Text.Contains("ALL") ?"": Statuslbl.Text.ToString();
+                sprequest.STATUS = Statuslbl.Text.Contains("ALL") ?"": Statuslbl.Text;
                 sprequest.APPVERSION = "APP";
                 
                 // Dates are sent only while both pickers are shown. Reset hides them, so after a
@@ -134,7 +134,7 @@ namespace DALRITIX
 
                     // .Result blocks until the body is read. This only runs after a success
                     // status.
-                    App.CATEGORIES = JsonConvert.DeserializeObject<List<NewsCategory>>(Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result));
+                    App.CATEGORIES = JsonConvert.DeserializeObject<List<NewsCategory>>(G_Obj.response.Content.ReadAsStringAsync().Result);
                     // The filters are reset once results arrive, so the next opening of the panel
                     // starts from defaults, with Live checked and the dates hidden.
                     Reset();
@@ -326,8 +326,6 @@ namespace DALRITIX
         }
         private async void OnShare()
         {
-            string p1 = "";
-            string p3 = ".jpg";
             var files = new List<ShareFile>();
             try
             {
@@ -335,12 +333,11 @@ namespace DALRITIX
                 {
                     if (s != null)
                     {
-                        var ss = s;
                         // The name is built from ITEMID and TAGNO. For example, ITEMID 12 with
                         // TAGNO "A7" gives "I12TA7.jpg". A file URI keeps its own file name
                         // instead.
-                        string FIlename = p1 + "I" + ss.ITEMID.ToString() + "T" + ss.TAGNO + p3;
-                        var uri = new Uri(ss.PCTFILE);
+                        string FIlename = "I" + s.ITEMID.ToString() + "T" + s.TAGNO + ".jpg";
+                        var uri = new Uri(s.PCTFILE);
                         if (uri.IsFile)
                         {
                             FIlename = Path.GetFileName(uri.LocalPath);
@@ -356,7 +353,7 @@ namespace DALRITIX
                         // The download runs off the UI thread. If any item fails to download or
                         // its PCTFILE is not a valid URI, the whole share is abandoned and one
                         // alert is shown.
-                        File.WriteAllBytes(localName, await Task.Run(() => GetBytes(ss.PCTFILE)));
+                        File.WriteAllBytes(localName, await Task.Run(() => GetBytes(s.PCTFILE)));
                         files.Add(new ShareFile(localName));
                     }
                 }

@@ -124,7 +124,7 @@ namespace DALRITIX
                     {
                         // ".." becomes "." and every "/" is dropped, so the same picture name
                         // serves as both imgpath and imgname.
-                        IMGRESULT = resultString[1].Replace("..", ".").ToString().Replace("/", "").ToString();
+                        IMGRESULT = resultString[1].Replace("..", ".").Replace("/", "");
                     }
                     // The trailing newline is part of the link, so a link is compared, added and
                     // removed with it in GalleryItem.ShareLinks.
@@ -274,7 +274,6 @@ namespace DALRITIX
 
             try
             {
-                List<string> lnameList = new List<string>();
                 COSTCENTREsel = new COSTCENTRE();
                 MetalNamePicker.SelectedItem = null;
                 MetalNamePicker.Items.Clear();
@@ -317,13 +316,11 @@ namespace DALRITIX
             }
             try
             {
-                List<string> lnameList = new List<string>();
                 METALMASTsel = new METALMAST();
                 ItemNamePicker.SelectedItem = null;
                 ItemNamePicker.Items.Clear();
                 MetalNullCheck = "N";
 
-                var gName = CostCenterPicker.SelectedItem;
 
 
 
@@ -376,7 +373,6 @@ namespace DALRITIX
 
             try
             {
-                List<string> lnameList = new List<string>();
                 ITEMMASTsel = new ITEMMAST();
                 SubItemNamePicker.SelectedItem = null;
                 SubItemNamePicker.Items.Clear();
@@ -428,7 +424,6 @@ namespace DALRITIX
 
             try
             {
-                List<string> lnameList = new List<string>();
                 SUBITEMMASTsel = new SUBITEMMAST();
                 DesignerNamePicker.SelectedItem = null;
                 DesignerNamePicker.Items.Clear();

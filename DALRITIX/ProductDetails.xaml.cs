@@ -34,8 +34,8 @@ namespace DALRITIX
             ItemNamelbl1.Text = item.ITEM;
             ItemNamelbl.Text = item.ITEM;
             // A null SUBITEM shows as a single space.
-            SubItemNamelbl1.Text = item.SUBITEM == null ? " " : item.SUBITEM.ToString();
-            SubItemNamelbl.Text = item.SUBITEM == null ? " " : item.SUBITEM.ToString();
+            SubItemNamelbl1.Text = item.SUBITEM == null ? " " : item.SUBITEM;
+            SubItemNamelbl.Text = item.SUBITEM == null ? " " : item.SUBITEM;
             Ratelbl.Text = item.RATE.ToString();
             Pcslbl.Text = item.PCS.ToString();
             StoneWtlbl.Text = item.STNWT.ToString();
@@ -79,8 +79,8 @@ namespace DALRITIX
             TagNolbl.Text = item.TAGNO.ToString();
             ItemNamelbl1.Text = item.ITEM;
             ItemNamelbl.Text = item.ITEM;
-            SubItemNamelbl1.Text = item.SUBITEM == null ? " " : item.SUBITEM.ToString();
-            SubItemNamelbl.Text = item.SUBITEM == null ? " " : item.SUBITEM.ToString();
+            SubItemNamelbl1.Text = item.SUBITEM == null ? " " : item.SUBITEM;
+            SubItemNamelbl.Text = item.SUBITEM == null ? " " : item.SUBITEM;
             Ratelbl.Text = item.RATE.ToString();
             Pcslbl.Text = item.PCS.ToString();
             StoneWtlbl.Text = item.STNWT.ToString();
@@ -250,7 +250,7 @@ namespace DALRITIX
                     // STONELIST is static, so it is shared by every instance of this page. It is
                     // replaced only on a success status. Otherwise the view keeps whatever list was
                     // last loaded by any instance.
-                    STONELIST = JsonConvert.DeserializeObject<List<STONEDET>>(Convert.ToString(G_obj.response.Content.ReadAsStringAsync().Result));
+                    STONELIST = JsonConvert.DeserializeObject<List<STONEDET>>(G_obj.response.Content.ReadAsStringAsync().Result);
                     StoneListView.ItemsSource = STONELIST;
                 }
             }

@@ -81,7 +81,7 @@ namespace DALRITIX
                         String[] selectedimgname = items.PCTFILE.Split(new[] { 's' }, 2);
                         if (selectedimgname.Length > 1)
                         {
-                            imgpath = selectedimgname[1].Replace("..", ".").ToString().Replace("/", "").ToString();
+                            imgpath = selectedimgname[1].Replace("..", ".").Replace("/", "");
 
                         }
 
@@ -293,11 +293,10 @@ namespace DALRITIX
                 {
                     if (item != null)
                     {
-                        var temp = item;
                         // Named from ITEMID and TAGNO, for example ITEMID 5 and TAGNO 7 give
                         // "M1234I5T7.jpg". A local file URI keeps its own file name instead.
-                        var filename = $"M1234I" + temp.ITEMID + "T" + temp.TAGNO + ".jpg";
-                        var uri = new Uri(temp.PCTFILE);
+                        var filename = "M1234I" + item.ITEMID + "T" + item.TAGNO + ".jpg";
+                        var uri = new Uri(item.PCTFILE);
                         if (uri.IsFile)
                         {
                             filename = Path.GetFileName(uri.LocalPath);
@@ -311,7 +310,7 @@ namespace DALRITIX
                             File.Delete(local);
                         }
 
-                        File.WriteAllBytes(local, await Task.Run(() => GetBytes(temp.PCTFILE)));
+                        File.WriteAllBytes(local, await Task.Run(() => GetBytes(item.PCTFILE)));
                         files.Add(new ShareFile(local));
 
                     }

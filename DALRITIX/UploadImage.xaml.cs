@@ -130,13 +130,11 @@ namespace DALRITIX
         private async void CameraView_OnDetected(object sender, GoogleVisionBarCodeScanner.OnDetectedEventArg e)
         {
             var results = e.BarcodeResults;
-            var text = string.Empty;
             string GetQRcode = "";
             // Only the last barcode's value is kept when several are detected in one frame.
             for (int x = 0; x < results.Count; x++)
             {
                  GetQRcode = (results[x].DisplayValue);
-                text += string.Format("Type : {0}, Value : {1}{2}", results[x].BarcodeType, GetQRcode, Environment.NewLine);
             }
             // Page state, the views and the network check run on the main thread, because the
             // detection event may arrive on another thread.
@@ -159,7 +157,7 @@ namespace DALRITIX
                 G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQRTAGKEY?QRTAGKEY=" + Uri.EscapeDataString(QRCODERESULT));
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
-                     result = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
+                     result = G_Obj.response.Content.ReadAsStringAsync().Result;
                     checkqr = JsonConvert.DeserializeObject<List<CHECKQR>>(result);
 
                     // The server's values overwrite whatever the user typed. An empty item id
@@ -217,7 +215,7 @@ namespace DALRITIX
                     G_Obj.response = await G_Obj.client.GetAsync(Method.URL + "USERMASTER/CHECKQR?QRITEMID=" + Convert.ToInt32(ItemIdlbl.Text) + "&QRTAGNO=" + Uri.EscapeDataString(TagNolbl.Text));
                     if (G_Obj.response.IsSuccessStatusCode)
                     {
-                        result = Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result);
+                        result = G_Obj.response.Content.ReadAsStringAsync().Result;
                         checkqr = JsonConvert.DeserializeObject<List<CHECKQR>>(result);
 
                         // An empty result list makes checkqr[0] throw, and that is handled the
@@ -319,7 +317,7 @@ namespace DALRITIX
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
                     CATEGORIES = new List<NewsCategory>();
-                    CATEGORIES = JsonConvert.DeserializeObject<List<NewsCategory>>(Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result));
+                    CATEGORIES = JsonConvert.DeserializeObject<List<NewsCategory>>(G_Obj.response.Content.ReadAsStringAsync().Result);
 
                     try
                     {
@@ -331,7 +329,7 @@ namespace DALRITIX
                             G_Obj.response.EnsureSuccessStatusCode();
                             if (G_Obj.response.IsSuccessStatusCode)
                             {
-                                var LOTNO2 = JsonConvert.DeserializeObject<string>(Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result));
+                                var LOTNO2 = JsonConvert.DeserializeObject<string>(G_Obj.response.Content.ReadAsStringAsync().Result);
 
                                 if (string.IsNullOrEmpty(LOTNO2))
                                 {
@@ -356,15 +354,13 @@ namespace DALRITIX
                         try
                         {
                             int itemId = Convert.ToInt32(ItemIdlbl.Text);
-                            local = ImageFileName.ToString();
+                            local = ImageFileName;
                             string Ext = System.IO.Path.GetExtension(ImageFileName);
-                            String newname1 = "";
                             // An example of the name: with lot "ML42", item 17 and tag "A5", a
                             // ".jpg" photo becomes "ML42I17TA5.jpg".
-                            newname1 = LOTNO + "I" + itemId.ToString() + "T" + TagNolbl.Text + Ext;
+                            string newname1 = LOTNO + "I" + itemId.ToString() + "T" + TagNolbl.Text + Ext;
                             string pathe = System.IO.Path.GetDirectoryName(ImageFileName);
-                            string fileNeme = newname1;
-                            string saveImgPath = pathe + "/" + fileNeme;
+                            string saveImgPath = pathe + "/" + newname1;
 
 
                             // An earlier copy with the same name is removed first, because
@@ -376,7 +372,7 @@ namespace DALRITIX
                             }
                             System.IO.File.Copy(local, saveImgPath);
                             FileImage.Source = saveImgPath;
-                            filepath = saveImgPath.ToString();
+                            filepath = saveImgPath;
 
                             UploadFileName = Path.GetFileName(saveImgPath);
                             // upload() is async void and is not awaited, so it runs only until its
@@ -455,7 +451,7 @@ namespace DALRITIX
                 G_Obj.response = await G_Obj.client.GetAsync(G_Obj.URL + "USERMASTER/GETLOTNO?TAGNO=" + Uri.EscapeDataString(TagNolbl.Text));
                 if (G_Obj.response.IsSuccessStatusCode)
                 {
-                    var LOTNO2 = JsonConvert.DeserializeObject<string>(Convert.ToString(G_Obj.response.Content.ReadAsStringAsync().Result));
+                    var LOTNO2 = JsonConvert.DeserializeObject<string>(G_Obj.response.Content.ReadAsStringAsync().Result);
 
                    if(string.IsNullOrEmpty(LOTNO2))
                     {

@@ -60,8 +60,7 @@ namespace DALRITIX.Droid.Renderers
             Bitmap bitmap = ((BitmapDrawable)image).Bitmap;
 
             // Set custom height and width.
-            BitmapDrawable result = new BitmapDrawable(this.Resources, Bitmap.CreateScaledBitmap(bitmap, 30, 30, true)) { Gravity = GravityFlags.Right };
-            return result;
+            return new BitmapDrawable(this.Resources, Bitmap.CreateScaledBitmap(bitmap, 30, 30, true)) { Gravity = GravityFlags.Right };
         }        
 
     }
