@@ -27,7 +27,7 @@ namespace DALRITIX
         {
             InitializeComponent();
             this.Content.IsEnabled = true;
-            get = item;
+            galleryItem = item;
             imgfull.Source = item.PCTFILE;
             TagNolbl1.Text = item.TAGNO.ToString();
             TagNolbl.Text = item.TAGNO.ToString();
@@ -57,7 +57,7 @@ namespace DALRITIX
             // PCTFILE doubles as the URL probed in ContentPage_Appearing. A null value throws
             // here.
             CheckPctFile = item.PCTFILE.ToString();
-            GetTAgNO = item.TAGNO.ToString();
+            GetTagNo = item.TAGNO.ToString();
             GetItemId = item.ITEMID;
             LoadStones(item.ITEMID, item.TAGNO);
             
@@ -73,7 +73,7 @@ namespace DALRITIX
         {
             InitializeComponent();
             this.Content.IsEnabled = true;
-            gets = item;
+            newsItem = item;
             imgfull.Source = item.PCTFILE;
             TagNolbl1.Text = item.TAGNO.ToString();
             TagNolbl.Text = item.TAGNO.ToString();
@@ -100,11 +100,11 @@ namespace DALRITIX
             Designerlbl.Text = item.DESIGNERNAME;
             Designerlbl1.Text = item.DESIGNERNAME;
             CheckPctFile = item.PCTFILE.ToString();
-            GetnewsTAgNO = item.TAGNO.ToString();
+            GetNewsTagNo = item.TAGNO.ToString();
             GetNewsItemId = item.ITEMID;
             // Check "1" marks a page built from a NewsCategory. Upload and share branch on it to
-            // pick between the gets and get fields. Only the field matching the constructor used
-            // is ever set.
+            // pick between the newsItem and galleryItem fields. Only the field matching the
+            // constructor used is ever set.
             Check = "1";
             LoadStones(item.ITEMID, item.TAGNO);
 
@@ -116,13 +116,13 @@ namespace DALRITIX
         }
 
         public string CheckPctFile = "";
-        private NewsCategory gets;
-        private GalleryItem get;
-        public string GetTAgNO = "";
-        public string GetnewsTAgNO = "";
+        private NewsCategory newsItem;
+        private GalleryItem galleryItem;
+        public string GetTagNo = "";
+        public string GetNewsTagNo = "";
         public string i = "";
         public string Check = "";
-        private async void Clickimgstk_Tapped_(object sender, EventArgs e)
+        private async void Clickimgstk_Tapped(object sender, EventArgs e)
         { 
             try
             {
@@ -137,11 +137,11 @@ namespace DALRITIX
                     {
                         // The tag number and item id come from whichever constructor built the
                         // page.
-                        await Navigation.PushAsync(new UploadImage(GetnewsTAgNO, GetNewsItemId));
+                        await Navigation.PushAsync(new UploadImage(GetNewsTagNo, GetNewsItemId));
                     }
                     else 
                     {
-                        await Navigation.PushAsync(new UploadImage(GetTAgNO, GetItemId));
+                        await Navigation.PushAsync(new UploadImage(GetTagNo, GetItemId));
                     }
                 }
             }
@@ -294,8 +294,8 @@ namespace DALRITIX
                 {
                     // This is the cache file name when the picture is not a local file. For
                     // example, ITEMID 12 and TAGNO "A5" give "M1234I12TA5.jpg".
-                    string tagimage = "M1234I" + gets.ITEMID.ToString() + "T" + gets.TAGNO + ".jpg";
-                    var uriImage = new Uri(gets.PCTFILE);
+                    string tagimage = "M1234I" + newsItem.ITEMID.ToString() + "T" + newsItem.TAGNO + ".jpg";
+                    var uriImage = new Uri(newsItem.PCTFILE);
                     // A file URI keeps its own file name rather than the built one.
                     if (uriImage.IsFile)
                     {
@@ -311,14 +311,14 @@ namespace DALRITIX
                         File.Delete(localImage);
                     }
 
-                    File.WriteAllBytes(localImage, await Task.Run(() => GetBytes(gets.PCTFILE)));
+                    File.WriteAllBytes(localImage, await Task.Run(() => GetBytes(newsItem.PCTFILE)));
                     files.Add(new ShareFile(localImage));
 
                 }
                 else
                 {
-                    string tagimage = "M1234I" + get.ITEMID.ToString() + "T" + get.TAGNO + ".jpg";
-                    var uriImage = new Uri(get.PCTFILE);
+                    string tagimage = "M1234I" + galleryItem.ITEMID.ToString() + "T" + galleryItem.TAGNO + ".jpg";
+                    var uriImage = new Uri(galleryItem.PCTFILE);
                     if (uriImage.IsFile)
                     {
                         tagimage = Path.GetFileName(uriImage.LocalPath);
@@ -331,7 +331,7 @@ namespace DALRITIX
                         File.Delete(localImage);
                     }
 
-                    File.WriteAllBytes(localImage, await Task.Run(() => GetBytes(get.PCTFILE)));
+                    File.WriteAllBytes(localImage, await Task.Run(() => GetBytes(galleryItem.PCTFILE)));
                     files.Add(new ShareFile(localImage));
                 }
 
