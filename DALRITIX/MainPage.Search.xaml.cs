@@ -336,14 +336,14 @@ namespace DALRITIX
                         // The name is built from ITEMID and TAGNO. For example, ITEMID 12 with
                         // TAGNO "A7" gives "I12TA7.jpg". A file URI keeps its own file name
                         // instead.
-                        string FIlename = "I" + s.ITEMID.ToString() + "T" + s.TAGNO + ".jpg";
+                        string fileName = "I" + s.ITEMID.ToString() + "T" + s.TAGNO + ".jpg";
                         var uri = new Uri(s.PCTFILE);
                         if (uri.IsFile)
                         {
-                            FIlename = Path.GetFileName(uri.LocalPath);
+                            fileName = Path.GetFileName(uri.LocalPath);
                         }
 
-                        string localName = Path.Combine(FileSystem.CacheDirectory, FIlename);
+                        string localName = Path.Combine(FileSystem.CacheDirectory, fileName);
                         // Any earlier copy is deleted so the share always sends freshly downloaded
                         // bytes.
                         if (File.Exists(localName))

@@ -106,7 +106,7 @@ namespace DALRITIX
         /// </summary>
         private async void newsCategories_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            GalleryItem type = newsCategories.SelectedItem as GalleryItem;
+            GalleryItem item = newsCategories.SelectedItem as GalleryItem;
            
 
             try
@@ -119,7 +119,7 @@ namespace DALRITIX
                     // Only the part after the first lowercase 's' in the picture path is kept;
                     // with no 's' the name stays empty and the link matches the empty-name form
                     // below.
-                    string[] resultString = type.PCTFILE.Split(new[] { 's' }, 2);
+                    string[] resultString = item.PCTFILE.Split(new[] { 's' }, 2);
                     if (resultString.Length > 1)
                     {
                         // ".." becomes "." and every "/" is dropped, so the same picture name
@@ -156,18 +156,18 @@ namespace DALRITIX
                     }
                     // getimg and the "Mark.png" badge are toggled alongside the link list, so the
                     // tick shown on an item follows its share state.
-                    if (getimg.Contains(type))
+                    if (getimg.Contains(item))
                     {
-                        getimg.Remove(type);
-                        type.Img = "";
+                        getimg.Remove(item);
+                        item.Img = "";
                         // Clearing the selection lets the same item be tapped again, because
                         // SelectionChanged fires only when the selection changes.
                         newsCategories.SelectedItem = null;
                     }
                     else
                     {
-                        getimg.Add(type);
-                        type.Img = "Mark.png";
+                        getimg.Add(item);
+                        item.Img = "Mark.png";
                         newsCategories.SelectedItem = null;
                     }
                     return;
@@ -182,7 +182,7 @@ namespace DALRITIX
                 {
                     try
                     {
-                        var Url = type.PCTFILE;
+                        var Url = item.PCTFILE;
                         HttpWebResponse response = null;
                         var request = (HttpWebRequest)WebRequest.Create(Url);
                         // HEAD asks only whether the picture exists, without downloading it.
@@ -193,13 +193,13 @@ namespace DALRITIX
                             // The page is disabled while details open so a second tap cannot push
                             // another page; ContentPage_Appearing enables it again.
                             this.Content.IsEnabled = false;
-                            Navigation.PushAsync(new ProductDetails(type));
+                            Navigation.PushAsync(new ProductDetails(item));
                             newsCategories.SelectedItem = null;
                         }
                         catch (WebException ex)
                         {
                             ex.Response?.Close();
-                            await Navigation.PushAsync(new UploadImage(type.TAGNO,type.ITEMID));
+                            await Navigation.PushAsync(new UploadImage(item.TAGNO,item.ITEMID));
                             newsCategories.SelectedItem = null;
                         }
                         finally

@@ -67,7 +67,7 @@ namespace DALRITIX
         private async void newsCategories_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
-            var items = newsCategories.SelectedItem as NewsCategory;
+            var item = newsCategories.SelectedItem as NewsCategory;
 
             try
             {
@@ -78,7 +78,7 @@ namespace DALRITIX
                         // Only the part after the first 's' in PCTFILE is used, with ".." turned
                         // into "." and slashes removed. With no 's' in PCTFILE the path stays
                         // empty.
-                        String[] selectedimgname = items.PCTFILE.Split(new[] { 's' }, 2);
+                        String[] selectedimgname = item.PCTFILE.Split(new[] { 's' }, 2);
                         if (selectedimgname.Length > 1)
                         {
                             imgpath = selectedimgname[1].Replace("..", ".").Replace("/", "");
@@ -112,17 +112,17 @@ namespace DALRITIX
                 #endregion
 
                 #region
-                        // The mark is shown through items.Img, so the tile shows "Mark.png" while
+                        // The mark is shown through item.Img, so the tile shows "Mark.png" while
                         // selected and nothing once cleared.
-                        if (getimg.Contains(items))
+                        if (getimg.Contains(item))
                         {
-                            getimg.Remove(items);
-                        items.Img = "";
+                            getimg.Remove(item);
+                        item.Img = "";
                             newsCategories.SelectedItem = null;
                             return;
                         }
-                        getimg.Add(items);
-                        items.Img = "Mark.png";
+                        getimg.Add(item);
+                        item.Img = "Mark.png";
                         // Resetting SelectedItem raises this handler again with a null item. In
                         // selection mode the Split then throws and the exception is swallowed.
                         newsCategories.SelectedItem = null;
@@ -146,7 +146,7 @@ namespace DALRITIX
                     try
                         {
 
-                            string url = items.PCTFILE;
+                            string url = item.PCTFILE;
                             HttpWebResponse response = null;
                             var request = (HttpWebRequest)WebRequest.Create(url);
                             // A HEAD request only checks that the picture exists. Any failure, a
@@ -160,14 +160,14 @@ namespace DALRITIX
                                 this.Content.IsEnabled = false;
                                 // Awaited, so the content is enabled again only once the details
                                 // page is shown.
-                                await Navigation.PushAsync(new ProductDetails(items));
+                                await Navigation.PushAsync(new ProductDetails(item));
                         newsCategories.SelectedItem = null;
                                 this.Content.IsEnabled = true;
                             }
                             catch (WebException error)
                             {
                                 error.Response?.Close();
-                                await Navigation.PushAsync(new UploadImage(items.TAGNO,items.ITEMID));
+                                await Navigation.PushAsync(new UploadImage(item.TAGNO,item.ITEMID));
 
                         newsCategories.SelectedItem = null;
                             }
@@ -181,7 +181,7 @@ namespace DALRITIX
                         }
                     catch (Exception ex)
                     {
-                        await Navigation.PushAsync(new UploadImage(items.TAGNO, items.ITEMID));
+                        await Navigation.PushAsync(new UploadImage(item.TAGNO, item.ITEMID));
 
                         newsCategories.SelectedItem = null;
                     }

@@ -359,8 +359,8 @@ namespace DALRITIX
                             // An example of the name: with lot "ML42", item 17 and tag "A5", a
                             // ".jpg" photo becomes "ML42I17TA5.jpg".
                             string newname1 = LOTNO + "I" + itemId.ToString() + "T" + TagNolbl.Text + Ext;
-                            string pathe = System.IO.Path.GetDirectoryName(ImageFileName);
-                            string saveImgPath = pathe + "/" + newname1;
+                            string path = System.IO.Path.GetDirectoryName(ImageFileName);
+                            string saveImgPath = path + "/" + newname1;
 
 
                             // An earlier copy with the same name is removed first, because
